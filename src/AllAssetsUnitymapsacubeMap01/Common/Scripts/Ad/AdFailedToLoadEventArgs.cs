@@ -1,0 +1,11 @@
+using System;
+
+namespace EvneTix {
+	namespace ChannelAds {
+		namespace Common {
+			public class AdFailedToLoadEventArgs : EventArgs {
+				public string Message { get; set; }
+			}
+		}
+	}
+}

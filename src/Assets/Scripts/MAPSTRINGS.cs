@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class MAPSTRINGS {
+	
+	public string[] names;
+	
+}

@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+
+
+[Serializable]
+public class MenuTest : MonoBehaviour
+{
+	public MenuTest()
+	{
+	}
+}
