@@ -121,6 +121,7 @@ public static class EvneTixManager
 
     public static void ShowNativeBannerAds()
     {
+        BannerAd.ShowChannelAds();
     }
 
     //插页式广告

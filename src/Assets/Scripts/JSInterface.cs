@@ -57,10 +57,11 @@ public class JSInterface : MonoBehaviour {
 	}
 	
 	public virtual void jsShowBanner () {
+		EvneTixManager.ShowNativeBannerAds();
 	}
 	
 	public virtual void jsHideBanner () {
-		
+		EvneTixManager.BannerAd.HideChannelAds();
 	}
 	
 	public virtual void jsSaveGame () {

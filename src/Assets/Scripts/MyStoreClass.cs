@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 
 [System.Serializable]
-public class MyStoreClass : MonoBehaviour
+public class MyStoreClass : MonoBehaviour, IStoreListener
 {
 	public IStoreController m_StoreController;
 

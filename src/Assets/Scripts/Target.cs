@@ -178,5 +178,43 @@ public class Target : MonoBehaviour {
 	
 	public virtual void HitByPlayer () {}
 
+	public virtual void Update () {}
+	public virtual void FixedUpdate () {}
+	public virtual void OnCollisionEnter (Collision collision) {}
+	public virtual void OnCollisionStay (Collision collision) {}
+	public virtual void OnCollisionExit (Collision collision) {}
+	public virtual void OnTriggerEnter (Collider other) {}
+	public virtual void OnTriggerExit (Collider other) {}
+	public virtual void OnGUI () {}
+	public virtual void InitSpec (float spec0, float spec1, float spec2, float spec3) {}
+	public virtual void InitSpec () {}
+	public virtual void SetGearUp () {}
+	public virtual void SetGearDown () {}
+	public virtual void InitSound () {}
+	public virtual void UpdateShadow () {}
+	public virtual void UpdateClearance () {}
+	public virtual void Reborn () {}
+	public virtual void UpdateControl () {}
+	public virtual void PlayerControl () {}
+	public virtual void SelectEnemy () {}
+	public virtual void EndControl () {}
+	public virtual void NeutralControl () {}
+	public virtual void ReplayControl () {}
+	public virtual void DeadControl () {}
+	public virtual void WPControl () {}
+	public virtual void ChaseControl () {}
+	public virtual void GroundAttackControl () {}
+	public virtual void BreakControl () {}
+	public virtual void TakeoffControl () {}
+	public virtual void BombingControl () {}
+	public virtual void WingmanControl () {}
+	public virtual void PatrolControl () {}
+	public virtual void SaveReplay () {}
+	public virtual void LoadReplay () {}
+	public virtual void ReEnable () {}
+	public virtual int CircleIndex (int index, int count) { return index; }
+	public virtual Vector3 AICenter (int index) { return Vector3.zero; }
+	public virtual Vector3 AIDirection (int index) { return Vector3.zero; }
+
 	public virtual void Main () {}
 }

@@ -15,5 +15,11 @@ public class DeleteMission : MonoBehaviour
 	{
 		int num;
 		num = 0;
+		Objective[] array = new Objective[mission.objectives.Length - 1];
+		for (; num < array.Length; num++)
+		{
+			array[num] = mission.objectives[(num < position) ? num : (num + 1)];
+		}
+		mission.objectives = array;
 	}
 }

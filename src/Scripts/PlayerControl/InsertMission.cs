@@ -19,5 +19,11 @@ public class InsertMission : MonoBehaviour
 	{
 		int num;
 		num = 0;
+		Objective[] array = new Objective[mission.objectives.Length + 1];
+		for (; num < array.Length; num++)
+		{
+			array[num] = (num < insert) ? mission.objectives[num] : ((num == insert) ? missionFrom.objectives[indexFrom] : mission.objectives[num - 1]);
+		}
+		mission.objectives = array;
 	}
 }

@@ -213,6 +213,7 @@ public class MenuControl : MonoBehaviour {
 	public static MenuControl Instance;
 	public virtual void Awake () {
 		Instance = this;
+		EvneTixManager.RewardVideoAd.OnAdFailedToLoad += OnRewardAdFailed;
 
 		JSInterface[] jsIFace = FindObjectsOfType(typeof(JSInterface)) as JSInterface[];
 		foreach(JSInterface j in jsIFace)
@@ -1028,6 +1029,13 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	public virtual void ButtonCredit () {
+		canvasSetting.gameObject.SetActive (false);
+		canvasCredit.gameObject.SetActive (true);
+		textTitle.text = menuText.tarrDynamic[6];
+		menuID = 6;
+		PlaySound (0);
+		textCredit.transform.localPosition = new Vector3 (textCredit.transform.localPosition.x, 0, textCredit.transform.localPosition.z);
+		textCredit.color = new Color (textCredit.color.r, textCredit.color.g, textCredit.color.b, 0);
 	}
 
 	public virtual void ButtonStats () {
@@ -2301,6 +2309,10 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	public virtual void Main(){}
+
+	public virtual void OnDestroy () {
+		EvneTixManager.RewardVideoAd.OnAdFailedToLoad -= OnRewardAdFailed;
+	}
 
 	private void OnRewardAdFailed (object sender, AdFailedToLoadEventArgs args) {
 		StartCoroutine (Timer ());
