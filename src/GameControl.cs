@@ -1255,6 +1255,7 @@ public class GameControl : MonoBehaviour {
       if (jsInterface) { jsInterface.jsHideBanner (); }
       UpdateTime();
       dialog.gameObject.SetActive(true);
+      ChangeUI();
       panelTop.gameObject.SetActive(true);
       DialogButton(4);
       return;
