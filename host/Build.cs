@@ -1,11 +1,30 @@
 // Helpers the host's scene builders use to make objects: plain objects, UI with a RectTransform, blank art.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class Build
 {
+	// The scene's static labels (MenuText.menuTexts, GameText.uiTexts), in the order of the lines of its static text file.
+	public static List<Text> labels;
+
+	public static Text Label(string name, Transform parent)
+	{
+		Text t = Text(name, parent);
+		labels.Add(t);
+		return t;
+	}
+
+	// A button whose label is a static label.
+	public static Button Btn(string name, Transform parent, UnityAction click)
+	{
+		Button b = Button(name, parent, null, click);
+		Label("Text", b.transform);
+		return b;
+	}
+
 	// A GameObject with a plain Transform, under parent (none: a root).
 	public static GameObject Go(string name, Transform parent = null)
 	{

@@ -7,23 +7,6 @@ using static Build;
 
 public static class GameScene
 {
-	static List<Text> labels;
-
-	// A static label: its line of game_static.txt (GameText.uiTexts, in the order made) gives its words.
-	static Text Label(string name, Transform parent)
-	{
-		Text t = Text(name, parent);
-		labels.Add(t);
-		return t;
-	}
-
-	static Button Btn(string name, Transform parent, UnityAction click)
-	{
-		Button b = Button(name, parent, null, click);
-		Label("Text", b.transform);
-		return b;
-	}
-
 	static RectTransform Panel(string name, Transform parent, bool on = true)
 	{
 		RectTransform p = Image(name, parent).rectTransform;
@@ -186,7 +169,6 @@ public static class GameScene
 		g.buttonDialOK = Btn("ButtonOK", g.dialog, g.ButtonCancel).transform;
 		Btn("ButtonCancel", g.dialog, g.ButtonCancel);
 
-		g.textDebug = Text("Debug", canvas);
 		g.fadeImage = Image("Fade", canvas);
 		g.fadeImage.color = new Color(0, 0, 0, 1);
 

@@ -8,27 +8,10 @@ using static Build;
 
 public static class MenuScene
 {
-	// MenuText.menuTexts: the static labels, in the order of the lines of Texts/menu_static.
-	static List<Text> labels;
-
-	static Text L(string name, Transform parent)
-	{
-		Text t = Text(name, parent);
-		labels.Add(t);
-		return t;
-	}
-
-	static Button Btn(string name, Transform parent, UnityAction click)
-	{
-		Button b = Button(name, parent, null, click);
-		L("Text", b.transform);
-		return b;
-	}
-
 	static Toggle Tog(string name, Transform parent)
 	{
 		Toggle t = Toggle(name, parent);
-		L("Label", t.transform);
+		Label("Label", t.transform);
 		return t;
 	}
 
@@ -114,7 +97,7 @@ public static class MenuScene
 		Btn("ButtonStats", m.canvasMain, m.ButtonStats);
 		m.uiTutorial = new Transform[4];
 		m.uiTutorial[0] = Off(Image("TutorialArrow", m.canvasMain)).transform;
-		m.uiTutorial[1] = Off(L("TutorialHint", m.canvasMain)).transform;
+		m.uiTutorial[1] = Off(Label("TutorialHint", m.canvasMain)).transform;
 
 		// Campaigns
 		m.canvasCampaign = Ui("CanvasCampaign", canvas);
@@ -158,7 +141,7 @@ public static class MenuScene
 			mm.PicsMission[i] = Image("Picture", page);
 			mm.imageCompleted[i] = Image("Completed", page).transform;
 			mm.textMissionDescp[i] = Text("Description", page);
-			L("RewardLabel", page);
+			Label("RewardLabel", page);
 			mm.textMissionReward[i] = Text("Reward", page);
 			mm.textMissionCost[i] = Text("Cost", page);
 			mm.textMissionPV[i] = Text("PV", page);
@@ -166,13 +149,13 @@ public static class MenuScene
 		m.rewardHide[1] = Ui("PanelBottom", m.canvasMission);
 		m.menuUnlocked = Btn("ButtonMission", m.rewardHide[1], m.ButtonMission).transform;
 		m.menuLocked = Ui("Locked", m.rewardHide[1]);
-		L("LockedLabel", m.menuLocked);
+		Label("LockedLabel", m.menuLocked);
 		m.textUnlockGold = Text("Gold", Btn("ButtonUnlockMission", m.menuLocked, m.ButtonUnlockMission).transform);
 		m.rewardHide[2] = Button("ButtonMissionL", m.canvasMission, null, m.ButtonMissionL).GetComponent<RectTransform>();
 		m.rewardHide[3] = Button("ButtonMissionR", m.canvasMission, null, m.ButtonMissionR).GetComponent<RectTransform>();
 		m.imageCompleted = Off(Image("Completed", m.canvasMission)).transform;
 		m.uiTutorial[2] = Off(Image("TutorialArrow", m.canvasMission)).transform;
-		m.uiTutorial[3] = Off(L("TutorialHint", m.canvasMission)).transform;
+		m.uiTutorial[3] = Off(Label("TutorialHint", m.canvasMission)).transform;
 
 		// Maps of survival and free flight
 		m.canvasScene = Ui("CanvasScene", canvas);
@@ -180,9 +163,9 @@ public static class MenuScene
 		Transform maps = Ui("Content", m.scrollScene.transform);
 		m.imageScene = Many(6, i => { int s = i; return Button("Map" + i, maps, null, () => m.ButtonScene(s)).GetComponent<Image>(); });
 		m.panelSceneLocked = Ui("Locked", m.canvasScene);
-		L("Label", m.panelSceneLocked);
+		Label("Label", m.panelSceneLocked);
 		m.panelSceneUnlocked = Ui("Unlocked", m.canvasScene);
-		L("Label", m.panelSceneUnlocked);
+		Label("Label", m.panelSceneUnlocked);
 		m.toggleSky = Many(3, i => Tog("ToggleSky" + i, m.canvasScene));
 
 		// Hangar: the plane, its panels, its specs, the upgrades.
@@ -191,7 +174,7 @@ public static class MenuScene
 		m.buttonLeft = Button("ButtonLeft", m.menuPlane, null, m.ButtonLeft).transform;
 		m.buttonRight = Button("ButtonRight", m.menuPlane, null, m.ButtonRight).transform;
 		m.textModel = Text("Model", m.menuPlane);
-		L("PVLabel", m.menuPlane);
+		Label("PVLabel", m.menuPlane);
 		m.textPV = Text("PV", m.menuPlane);
 		m.upgradeEnabled = new Transform[2];
 		m.upgradeDisabled = new Transform[2];
@@ -205,10 +188,10 @@ public static class MenuScene
 			m.upgradeEnabled[i] = Btn("ButtonUpgrade", panel, m.ButtonUpgrade).transform;
 			m.textUFinished[i] = Text("Stages", m.upgradeEnabled[i]);
 			m.upgradeDisabled[i] = Ui("UpgradeDisabled", panel);
-			L("Label", m.upgradeDisabled[i]);
+			Label("Label", m.upgradeDisabled[i]);
 		}
 		m.panelTraining = Ui("PanelTraining", m.menuPlane);
-		L("Label", m.panelTraining);
+		Label("Label", m.panelTraining);
 		Btn("ButtonStart", m.panelTraining, m.ButtonStart);
 		m.panelInfo = Ui("PanelInfo", m.menuPlane);
 		m.textMissionCost = Text("Cost", m.panelInfo);
@@ -250,7 +233,7 @@ public static class MenuScene
 		for (int i = 0; i < 4; i++)
 		{
 			Transform row = Ui("Spec" + i, m.panelSpec);
-			L("Label", row);
+			Label("Label", row);
 			m.uiDelta[i] = Image("Delta", row).rectTransform;
 			m.uiSpec[i] = Image("Bar", row).rectTransform;
 			m.textSpecStages[i] = Text("Stages", row);
@@ -304,7 +287,7 @@ public static class MenuScene
 		m.toggleCMode = new Toggle[] { Tog("ToggleTilt", m.panelSettings[0]), Tog("ToggleTouch", m.panelSettings[0]) };
 		m.toggleInvertY = Tog("ToggleInvertY", m.panelSettings[0]);
 		m.panelSettings[1] = Ui("PanelAudio", m.canvasSetting);
-		L("VolumeLabel", m.panelSettings[1]);
+		Label("VolumeLabel", m.panelSettings[1]);
 		m.barVolume = Scrollbar("BarVolume", m.panelSettings[1]);
 		m.toggleIGM = Tog("ToggleIGM", m.panelSettings[1]);
 		m.toggleRPM = Tog("ToggleRPM", m.panelSettings[1]);
@@ -318,9 +301,9 @@ public static class MenuScene
 
 		// Credits and statistics
 		m.canvasCredit = Ui("CanvasCredit", canvas);
-		m.textCredit = L("Credits", m.canvasCredit);
+		m.textCredit = Label("Credits", m.canvasCredit);
 		m.canvasStats = Ui("CanvasStats", canvas);
-		L("Labels", m.canvasStats);
+		Label("Labels", m.canvasStats);
 		m.textStats = Text("Values", m.canvasStats);
 
 		// Dialog: ChangeUI hides the free fuel video button (Button-free, its icon-video and its Label "FREE  FUEL").

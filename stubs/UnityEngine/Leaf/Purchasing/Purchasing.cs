@@ -89,7 +89,6 @@ namespace UnityEngine.Purchasing
 	{
 		static bool payNext;
 		static string payId;
-		public static readonly List<string> purchases = new List<string>();
 
 		internal class Extensions : IExtensionProvider { }
 
@@ -101,7 +100,6 @@ namespace UnityEngine.Purchasing
 			public void InitiatePurchase(Product product)
 			{
 				string id = product.definition.id;
-				purchases.Add(id);
 				Engine.Log?.Invoke("Store purchase " + id);
 				if (payNext && (payId == null || payId == id))
 				{
@@ -123,7 +121,6 @@ namespace UnityEngine.Purchasing
 		{
 			payNext = false;
 			payId = null;
-			purchases.Clear();
 		}
 	}
 }
