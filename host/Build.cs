@@ -33,6 +33,14 @@ public static class Build
 		return go;
 	}
 
+	// A plain child at a local position (a plane's part, a mission's point).
+	public static Transform Part(string name, Transform parent, Vector3 at)
+	{
+		Transform t = Go(name, parent).transform;
+		t.localPosition = at;
+		return t;
+	}
+
 	// A GameObject with component T, under parent.
 	public static T Go<T>(string name, Transform parent = null) where T : Component
 	{

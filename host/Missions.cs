@@ -44,7 +44,7 @@ public static class Missions
 	{
 		Mission m = Root("MissionCampaign", 0, 0);
 		m.sec_weapon = weapon;
-		Transform wp = Point("Waypoint", m, new Vector3(0, 1000, 1500));
+		Transform wp = Part("Waypoint", m.transform, new Vector3(0, 1000, 1500));
 		wp.tag = "WP";
 		wp.gameObject.SetActive(false);
 		Airplane enemy = Prefabs.Plane(1);
@@ -53,10 +53,10 @@ public static class Missions
 		enemy.tag = "AirR";
 		enemy.isAI = true;
 		enemy.ai_state = 2;
-		enemy.waypoint = new[] { Point("EnemyRoute", m, new Vector3(0, 1000, 40000)) };
+		enemy.waypoint = new[] { Part("EnemyRoute", m.transform, new Vector3(0, 1000, 40000)) };
 		enemy.waypoint[0].localScale = new Vector3(1, 1, 50);
 		enemy.gameObject.SetActive(false);
-		m.homeCam = Point("HomeCam", m, new Vector3(300, 1050, 600));
+		m.homeCam = Part("HomeCam", m.transform, new Vector3(300, 1050, 600));
 		Transform[] foe = { enemy.transform };
 		Objective fight = Obj(1, 200, 1, null, 0, foe, foe);
 		fight.timeLimit = 120;
@@ -79,7 +79,7 @@ public static class Missions
 		m.enemyTrans = Many(8, i =>
 		{
 			Quaternion q = Quaternion.Euler(0, 45 * i, 0);
-			Transform t = Point("Spawn" + i, m, new Vector3(0, 1000, 0) + q * new Vector3(0, 0, 1500));
+			Transform t = Part("Spawn" + i, m.transform, new Vector3(0, 1000, 0) + q * new Vector3(0, 0, 1500));
 			t.rotation = q * Quaternion.Euler(0, 180, 0);
 			t.localScale = new Vector3(1, 1, 60);
 			return t;
@@ -117,18 +117,11 @@ public static class Missions
 		return m;
 	}
 
-	static Transform Point(string name, Mission m, Vector3 at)
-	{
-		Transform t = Go(name, m.transform).transform;
-		t.localPosition = at;
-		return t;
-	}
-
 	// The first objective: the player placed at 1000 m, flying at 90 m/s, gear up.
 	static Objective Start(Mission m, int countdown)
 	{
 		Objective o = Obj(100, countdown, 0);
-		o.initTrans = Point("Start", m, new Vector3(0, 1000, 0));
+		o.initTrans = Part("Start", m.transform, new Vector3(0, 1000, 0));
 		o.initVel = new Vector3(0, 0, 90);
 		o.throttle = 0.8f;
 		o.gearState = 1;

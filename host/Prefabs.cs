@@ -81,13 +81,13 @@ public static class Prefabs
 		rb.drag = 0.006f;
 		Airplane a = id == XwingID ? go.AddComponent<Xwing>() : go.AddComponent<Airplane>();
 		a.anim = go.AddComponent<Animation>();
-		a.AroneL = Part("AroneL", go, new Vector3(-3, 0, -1));
-		a.AroneR = Part("AroneR", go, new Vector3(3, 0, -1));
-		a.Rudder = Part("Rudder", go, new Vector3(0, 1, -4));
-		a.Vator = Part("Vator", go, new Vector3(0, 0, -4));
-		a.Gun = new[] { Part("Gun0", go, new Vector3(-1.5f, 0, 3)), Part("Gun1", go, new Vector3(1.5f, 0, 3)) };
+		a.AroneL = Part("AroneL", go.transform, new Vector3(-3, 0, -1));
+		a.AroneR = Part("AroneR", go.transform, new Vector3(3, 0, -1));
+		a.Rudder = Part("Rudder", go.transform, new Vector3(0, 1, -4));
+		a.Vator = Part("Vator", go.transform, new Vector3(0, 0, -4));
+		a.Gun = new[] { Part("Gun0", go.transform, new Vector3(-1.5f, 0, 3)), Part("Gun1", go.transform, new Vector3(1.5f, 0, 3)) };
 		a.gunCount = new[] { 0, 2 };
-		a.shadow = Part("Shadow", go, Vector3.zero);
+		a.shadow = Part("Shadow", go.transform, Vector3.zero);
 		a.collisions = Many(3, i =>
 		{
 			MeshCollider c = Go<MeshCollider>("Collision" + i, go.transform);
@@ -107,13 +107,6 @@ public static class Prefabs
 		a.bigExp = Explosion;
 		a.splash = Splash;
 		return a;
-	}
-
-	static Transform Part(string name, GameObject plane, Vector3 at)
-	{
-		Transform t = Go(name, plane.transform).transform;
-		t.localPosition = at;
-		return t;
 	}
 
 	static void Body(GameObject go, bool gravity)
