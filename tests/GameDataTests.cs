@@ -49,6 +49,7 @@ public class GameDataTests : GameTest
 			foreach (MISSIONDATA m in c.missionData)
 			{
 				Assert.InRange(m.fuel, 1, GameData.maxFuel);
+				Assert.InRange(m.sec_weapon, 0, 4);	// the weapons UISwitch cycles
 				float bestPV = m.hangerPlanes.Max(id => 25 * GameData.planeData[id].spec.Zip(GameData.planeData[id].plus, (s, p) => s + 4 * p).Sum());
 				Assert.True(bestPV + 0.01f >= m.PV, "a mission's PV is reachable by an upgraded plane of its hangar");
 			}

@@ -75,7 +75,7 @@ public class GameTests : GameTest
 		Assert.Equal(GameData.planeData[0].spec, g.player.spec);
 		Assert.Equal((int)(Mathf.Pow(0.3f, 1.5f) * 1200), g.player.fullblood);
 		Assert.Equal(g.skies[g.mission.skyID].fogDensity, RenderSettings.fogDensity);
-		Assert.Equal(5, g.player.sec_weapon);
+		Assert.Equal(2, g.player.sec_weapon);
 		Assert.Equal("1", g.ui_weapon.text);
 
 		Fly(() => g.obj_index == 1);

@@ -34,17 +34,17 @@ public static class GameData {
 		planeData [12] = NewPlane (600000, 480, new float[]{ 0.90f, 0.92f, 0.88f, 0.90f }, 0);			// 90, no upgrade
 		planeData [13] = NewPlane (80000, 60, new float[]{ 0.50f, 0.48f, 0.46f, 0.48f }, 6000);			// 48
 
-		// Campaigns: hangar planes by part of the campaign, PV, secondary weapon, fuel by half, first reward and its step, first unlock price
+		// Campaigns: hangar planes by part of the campaign, PV, secondary weapon (as the mission texts say: 0 guns, 1 rockets, 2 torpedo, 3 bombs), fuel by half, first reward and its step, first unlock price
 		campaignData = new CAMPAIGNDATA[3];
 		campaignData [0] = NewCampaign (new int[][]{ new int[]{ 0 }, new int[]{ 0, 1, 2 } },
 			new float[]{ 30, 30, 30, 30, 30, 30, 30, 30, 30, 30 },
-			new int[]{ 0, 0, 0, 1, 1, 3, 3, 5, 2, 1 }, new int[]{ 1 }, 2000, 500, 5);
+			new int[]{ 0, 0, 0, 0, 0, 1, 3, 2, 0, 1 }, new int[]{ 1 }, 2000, 500, 5);
 		campaignData [1] = NewCampaign (new int[][]{ new int[]{ 0, 2, 4 }, new int[]{ 0, 2, 4, 13, 6 }, new int[]{ 2, 4, 13, 6, 8 }, new int[]{ 4, 13, 6, 8, 10 }, new int[]{ 6, 8, 10, 12 } },
 			new float[]{ 30, 32, 34, 36, 38, 40, 42, 44, 46, 48, 50, 52, 55, 58, 61, 64, 68, 72, 76, 80 },
-			new int[]{ 0, 1, 0, 3, 1, 2, 0, 5, 1, 3, 0, 2, 1, 3, 0, 5, 1, 2, 3, 0 }, new int[]{ 2, 3 }, 5000, 1500, 10);
+			new int[]{ 0, 0, 0, 2, 1, 1, 3, 0, 1, 0, 0, 3, 1, 2, 0, 1, 2, 1, 2, 0 }, new int[]{ 2, 3 }, 5000, 1500, 10);
 		campaignData [2] = NewCampaign (new int[][]{ new int[]{ 0, 1, 3 }, new int[]{ 0, 1, 3, 5 }, new int[]{ 1, 3, 5, 7 }, new int[]{ 3, 5, 7, 9 }, new int[]{ 5, 7, 9, 11 } },
 			new float[]{ 30, 33, 36, 39, 42, 44, 46, 48, 50, 52, 55, 58, 60, 63, 66, 70, 72, 75, 78, 82 },
-			new int[]{ 1, 0, 3, 1, 5, 0, 2, 1, 3, 0, 1, 5, 0, 2, 3, 1, 0, 3, 2, 1 }, new int[]{ 3, 4 }, 6000, 2000, 15);
+			new int[]{ 0, 1, 1, 3, 0, 3, 1, 0, 0, 3, 1, 1, 3, 0, 1, 0, 1, 3, 0, 0 }, new int[]{ 3, 4 }, 6000, 2000, 15);
 
 		// Gold for a campaign's 10th and 20th mission passed (missionID = missions passed - 1)
 		goldReward = new GOLDREWARD[5];
