@@ -90,10 +90,14 @@ public static class HostProgram
 
 	static MonoBehaviour Controller() => Behaviours().FirstOrDefault(b => b is MenuControl || b is GameControl);
 
+	// What only the SDKs call, on a payment or a rewarded video: no scene's button reaches these.
+	static readonly string[] SdkCallbacks = { "BuyItemSuccess", "ProductReceived", "ProcessPurchase", "FreeGet", "jsHandleReward", "HandleReward" };
+
 	// Calls the public handler NAME of the scene's behaviours with ARG, as a button, toggle or event trigger would;
 	// else invokes the onClick of the active object NAME's Button.
 	public static string Click(string name, string arg)
 	{
+		if (SdkCallbacks.Contains(name)) return name + " is called only by the SDKs, on a payment or a rewarded video";
 		int n = arg == null ? 0 : 1;
 		foreach (MonoBehaviour b in Behaviours())
 		{
