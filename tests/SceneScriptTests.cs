@@ -448,13 +448,15 @@ public class SceneScriptTests : GameTest
 	}
 
 	[Fact]
-	public void GearTestSetsTheWheelsAndSmokesOnTouchdown()
+	public void GearTestSetsTheWheelsFromTheGroundAndSmokesOnTouchdown()
 	{
 		Airplane plane = null;
 		GearTest gear = null;
 		Scene(() =>
 		{
 			plane = Plane();
+			plane.GetComponent<Rigidbody>().isKinematic = true;
+			plane.transform.position = new Vector3(0, 1000, 0);
 			plane.gearState = 2;
 			gear = plane.gameObject.AddComponent<GearTest>();
 			gear.plane = plane;
@@ -466,9 +468,15 @@ public class SceneScriptTests : GameTest
 			Engine.MakePrefab(gear.tireSmoke);
 		}, 3);
 		Assert.Equal(1, gear.wCollider[0].motorTorque);
-		Near(-0.3f, gear.wheel[0].localPosition.x);
-		Assert.True(gear.grounded);
+		Near(0, gear.wheel[0].localPosition.x);
+		Assert.False(gear.grounded || gear.wCollider[0].isGrounded);
 		Assert.Equal(10, gear.wCollider[1].gameObject.layer);
+		Assert.DoesNotContain(Engine.SceneObjects, g => g.name.StartsWith("TireSmoke"));
+
+		Go<BoxCollider>("Ground").transform.position = new Vector3(0, 998.9f, 0);	// its top 0.6 below the wheels
+		Engine.Frames(2);
+		Near(-0.2f, gear.wheel[0].localPosition.x);
+		Assert.True(gear.grounded && gear.wCollider[1].isGrounded);
 		Assert.Same(plane.transform, Assert.Single(Engine.SceneObjects, g => g.name.StartsWith("TireSmoke")).transform.parent);
 		plane.gearState = 1;
 		Engine.Frames(2);
@@ -492,6 +500,7 @@ public class SceneScriptTests : GameTest
 		Assert.InRange(turret.transform.localEulerAngles.y, 100, 169);
 		Engine.Frames(120);
 		Near(170, turret.transform.localEulerAngles.y, 0.1f);
+		Assert.Equal("EulerAngles: (0.0, 170.0, 0.0)", GUILayout.lastLabel);
 	}
 
 	[Fact]

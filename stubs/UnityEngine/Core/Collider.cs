@@ -1,4 +1,4 @@
-// Stand-in for Unity's colliders, PhysicMaterial, Collision and ContactPoint (not Unity): spheres and boxes for raycasts and triggers.
+// Stand-in for Unity's colliders, PhysicMaterial, Collision and ContactPoint (not Unity): spheres and boxes for raycasts and triggers; a wheel casts a ray down.
 using System;
 using System.Collections.Generic;
 
@@ -82,11 +82,20 @@ namespace UnityEngine
 	public class WheelCollider : Collider
 	{
 		public float brakeTorque, motorTorque, radius = 0.5f, suspensionDistance = 0.3f;
-		public bool isGrounded => false;
+		public bool isGrounded => Ground(out _);
 
+		// A wheel's ray: from its position down its -up, suspension and radius long, past its own body's colliders.
+		bool Ground(out RaycastHit hit)
+		{
+			hit = default(RaycastHit);
+			return Live() && Physics.Raycast(transform.position, -transform.up, out hit, suspensionDistance + radius, -1, attachedRigidbody);
+		}
+
+		// Hangs at full extension when free; rests radius above the ground when grounded.
 		public void GetWorldPose(out Vector3 pos, out Quaternion quat)
 		{
-			pos = transform.position;
+			Vector3 up = transform.up;
+			pos = Ground(out RaycastHit hit) ? hit.point + up * radius : transform.position - up * suspensionDistance;
 			quat = transform.rotation;
 		}
 	}

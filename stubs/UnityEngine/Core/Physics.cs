@@ -69,7 +69,11 @@ namespace UnityEngine
 		internal static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 		internal static HashSet<(Collider, Collider)> pairs = new HashSet<(Collider, Collider)>();
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) =>
+			Raycast(origin, direction, out hitInfo, maxDistance, layerMask, null);
+
+		// A wheel's ray (own: the wheel's body) passes its own body's colliders and triggers.
+		internal static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, Rigidbody own)
 		{
 			hitInfo = default(RaycastHit);
 			Vector3 d = direction.normalized;
@@ -79,6 +83,7 @@ namespace UnityEngine
 			foreach (Collider c in Engine.colliders)
 			{
 				if ((layerMask & 1 << c.go.layer) == 0 || !c.Live() || !c.GetShape(out Shape s)) continue;
+				if ((object)own != null && (c.isTrigger || (object)c.attachedRigidbody == own)) continue;
 				if (s.Hit(origin, d, out float t, out Vector3 n) && t <= best)
 				{
 					best = t;

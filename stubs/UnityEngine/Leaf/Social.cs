@@ -1,4 +1,4 @@
-// Stand-in for Unity's Social and ILocalUser (not Unity): signing in succeeds, reports are kept, the UI calls are logged and counted.
+// Stand-in for Unity's Social and ILocalUser (not Unity): signing in succeeds, reports are kept and logged, the UI calls are logged and counted.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
@@ -35,12 +35,14 @@ namespace UnityEngine
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			Social.progress[achievementID] = progress;
+			Engine.Log?.Invoke("Social.ReportProgress " + achievementID + " " + progress);
 			callback?.Invoke(true);
 		}
 
 		public static void ReportScore(long score, string board, Action<bool> callback)
 		{
 			scores[board] = score;
+			Engine.Log?.Invoke("Social.ReportScore " + board + " " + score);
 			callback?.Invoke(true);
 		}
 
