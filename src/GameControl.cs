@@ -652,8 +652,6 @@ public class GameControl : MonoBehaviour {
       else {
         for(i=0; i < mission.criticals.Length; i++) {
           if (mission.criticals[i] == null) {
-            GameCam.target = mission.criticals[i].transform;
-            GameCam.ThirdCam.z = mission.criticals[i].deathCamZ;
             if (mission.failText == string.Empty) {
               MissionFail(gameText.tarrDynamic[3]);
             }
@@ -873,10 +871,10 @@ public class GameControl : MonoBehaviour {
             else {
               ui_msgbox.gameObject.SetActive(false);
             }
+            msgCountdown = objectives[obj_index].countdown;
+            msgCountUp = 1;
+            msg_i++;
           }
-          msgCountdown = objectives[obj_index].countdown;
-          msgCountUp = 1;
-          msg_i++;
         }
       }
       else if (objectives[obj_index].type == 5) {
@@ -1143,7 +1141,8 @@ public class GameControl : MonoBehaviour {
       ui_weapon.text = "1";
     }
 
-    if (objectives[obj_index].enemy.Length > 0) {
+    mark.gameObject.SetActive(false);
+    if (objectives[obj_index].enemy.Length > 0 && objectives[obj_index].enemy[0] != null) {
       if (player.sec_weapon == 3 && isReplay == 0 && objectives[obj_index].enemy[0].tag != "AirR") {
         if (objectives[obj_index].type == 1 || objectives[obj_index].type == 11) {
           mark.gameObject.SetActive(true);
@@ -2061,7 +2060,7 @@ public class GameControl : MonoBehaviour {
         continue;
       }
 
-      float f = ui_BH[i].color.a - 0.01f;
+      float f = Mathf.Clamp01(ui_BH[i].color.a - 0.01f);
       Color c = ui_BH[i].color;
       c.a = f;
       ui_BH[i].color = c;

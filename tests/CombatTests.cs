@@ -177,6 +177,17 @@ public class CombatTests : GameTest
 		GameObject[] bursts = Engine.SceneObjects.Where(o => o.name == "Burst(Clone)").ToArray();
 		Assert.True(bursts.Length >= 2, "the flak bursts again and again");
 		Assert.All(bursts, b => Assert.InRange((b.transform.position - flak.transform.position).magnitude, 0, 410));
+
+		// A gun on no site: its bullets have no shooter, and still hit.
+		int blood = player.blood;
+		gun = Build.Go("LoneGun").AddComponent<AntiAir>();
+		gun.transform.position = Near(0, -200, 450);
+		gun.rotor = gun.transform;
+		gun.turret = Build.Go("Barrel", gun.transform).transform;
+		gun.bullet = Prefabs.Bullet;
+		Engine.Frames(120);
+		Assert.True(player.blood < blood, "its bullets hit the player");
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
 	[Fact]

@@ -207,6 +207,13 @@ public class GameTests : GameTest
 		Assert.Same(tanker.transform, g.GameCam.target);
 		Assert.Equal(17, GameData.gameSave.fuel);
 		Assert.Equal(3, GameData.gameSave.missionFails);
+
+		// A critical target already gone (its slot empty) fails the mission the same way.
+		Host("click UIRetry", "frames 2");
+		g = Find<GameControl>();
+		g.mission.criticals = new Target[1];
+		Until(() => g.gameState == 4);
+		Assert.Equal("The mission target was lost.", g.ui_reason.text);
 	}
 
 	static int Count<T>() where T : Component => Engine.SceneObjects.Count(o => o.GetComponent<T>() != null);
@@ -258,6 +265,14 @@ public class GameTests : GameTest
 		Assert.Equal(2, g.gameState);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(1, g.GameCam.UICamMode);
+
+		// The Xwing (the fourth plane of free flight's hangar) lowers its gear too, to its landing centre of mass.
+		Host("click AbortGame", "frames 2");
+		Play("click ButtonSurvival 20", "click ButtonScene 0", "click ButtonRight", "click ButtonRight", "click ButtonRight");
+		Assert.IsType<Xwing>(g.player);
+		Host("click UIGear", "frames 2");
+		Assert.Equal(2, g.player.gearState);
+		Assert.Equal(g.player.CoMLand, g.player.GetComponent<Rigidbody>().centerOfMass);
 	}
 
 	[Fact]

@@ -174,6 +174,11 @@ public class HangarTests : GameTest
 		Assert.StartsWith("Done in 00:14:", m.textUTime[0].text);
 		Assert.Equal("4", m.textUFPrice[0].text);
 
+		// A second upgrade in progress, far from done, costs more to finish: the first keeps its own price.
+		s.planeSave[0].upgradeState[2] = 2;
+		s.planeSave[0].upgradeTime[2] = DateTime.UtcNow.Ticks + 1000 * TimeSpan.TicksPerHour;
+		Run("frames 60");
+		Assert.Equal("75", m.textUFPrice[2].text);
 		Run("click ButtonUpgradeFin 0", "frames 2");
 		Assert.Equal(16, s.diamonds);
 		Assert.Equal(new[] { 1, 4, 0, 0 }, s.planeSave[0].upgradeStage);

@@ -40,6 +40,13 @@ public class MenuTests : GameTest
 			Assert.Same(s.splashPics[shown], s.splash.texture);
 			Assert.Equal(next, PlayerPrefs.GetInt("splash_i"));
 		}
+
+		// The splash loaded again brings a second JSInterface: it goes, and the kept one stays the instance.
+		JSInterface js = JSInterface.instance;
+		Engine.LoadScene(0);
+		o += Host("frames 1");
+		Assert.Same(js, JSInterface.instance);
+		Assert.Single(Object.FindObjectsOfType(typeof(JSInterface)));
 		NoErrors(o);
 	}
 
@@ -452,6 +459,19 @@ public class MenuTests : GameTest
 		Assert.False(On(m.dialog));
 		Assert.Equal(5, m.missionID[2]);
 		Assert.Equal(0, m.rewardState);
+
+		// A mission that gives gold and opens a map (campaign 1's 10th, given map 4): the gold, then the map.
+		o += ReturnFromWin(1, 10);
+		GameData.sceneUnlock[4].missionID = 9;
+		m = M;
+		o += Host("frames 100");
+		Assert.True(On(m.buttonDialReward));
+		Assert.Equal("30", m.textRewardGold.text);
+		Assert.Equal(0, GameData.gameSave.sceneUnlock[4]);
+		o += Host("click ButtonCancel", "frames 40");
+		Assert.True(On(m.buttonDialUnlock));
+		Assert.Same(m.picsScene[4], m.imageSceneUnlocked.sprite);
+		Assert.Equal(1, GameData.gameSave.sceneUnlock[4]);
 		NoErrors(o);
 	}
 

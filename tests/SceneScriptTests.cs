@@ -485,13 +485,16 @@ public class SceneScriptTests : GameTest
 		Assert.Equal(2, gear.wCollider[1].gameObject.layer);
 	}
 
-	[Fact]
-	public void TurretTestAimsWithTheTiltUpToItsLimit()
+	// On a ship, or standing alone in the scene.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void TurretTestAimsWithTheTiltUpToItsLimit(bool onShip)
 	{
 		TurretTest turret = null;
 		Scene(() =>
 		{
-			turret = Go<Rigidbody>("Turret", Go("Ship").transform).gameObject.AddComponent<TurretTest>();
+			turret = Go<Rigidbody>("Turret", onShip ? Go("Ship").transform : null).gameObject.AddComponent<TurretTest>();
 			turret.GetComponent<Rigidbody>().useGravity = false;
 			turret.transform.localEulerAngles = new Vector3(0, 90, 0);
 		}, 0);

@@ -69,11 +69,11 @@ public class TextTests : GameTest
 	[Fact]
 	public void TextTestPreviewsAMissionsTextsInTheChosenLanguage()
 	{
-		TextAsset english = new TextAsset("Go\nRadio\nM1\nM2\nEnd\nLost"), french = new TextAsset("Allez\nRadio FR\nM1 FR\nM2 FR\nFin\nPerdu");
+		TextAsset english = new TextAsset("Go\nRadio\nM1\nM2\n\nN1\nEnd\nLost"), french = new TextAsset("Allez\nRadio FR\nM1 FR\nM2 FR\n\nN1 FR\nFin\nPerdu");
 		TextTest tt = null;
 		Scene(() =>
 		{
-			Mission m = NewMission("Map", Obj(100, "", 0), Obj(4, "", 3, 2), Obj(101, "", 0));
+			Mission m = NewMission("Map", Obj(100, "", 0), Obj(4, "", 3, 2), Obj(4, "", 3, 1), Obj(101, "", 0));
 			m.texts = english;
 			Engine.MakePrefab(m.gameObject);
 			Sky sky = Go<Sky>("Sky");
@@ -102,8 +102,8 @@ public class TextTests : GameTest
 			Engine.Frame();
 			if (shown.LastOrDefault() != tt.ui_msg.text) shown.Add(tt.ui_msg.text);
 		}
-		Assert.Equal(new[] { "", "Radio FR", "M1 FR", "M2 FR", "Fin" }, shown);
-		Assert.Equal(2, tt.obj_index);
+		Assert.Equal(new[] { "", "Radio FR", "M1 FR", "M2 FR", "N1 FR", "Fin" }, shown);
+		Assert.Equal(3, tt.obj_index);
 		Assert.True(tt.sndDialog.isPlaying);
 	}
 

@@ -25,7 +25,7 @@ public class Bullet : MonoBehaviour {
 		if (Physics.Raycast((transform.position-20f*transform.forward), transform.forward, out hit, 30f, 1553)) 
         {
             // If it hits something...
-            if(hit.collider.transform.parent != self.transform)//avoid self-hit
+            if(self == null || hit.collider.transform.parent != self.transform)//avoid self-hit
             {
                 if (hit.transform.tag == "water"){ //when hit water, show a water splash instead of the spark
                     thisExplosion = Instantiate(waterSplash, hit.point, Quaternion.identity) as GameObject;

@@ -554,7 +554,9 @@ public class Airplane : Target {
 
 		if(bombCount>0){
 			bombCount--;
-			GCtrl.ui_circle.fillAmount = bombCount/300.0f;
+			if(!isAI){
+				GCtrl.ui_circle.fillAmount = bombCount/300.0f;
+			}
 		}
 		
 		// 物理引擎 / Physical engine

@@ -13,11 +13,11 @@ public class JSInterface : MonoBehaviour {
 	
 	public virtual void Awake () {
 		
-		instance = this;
 		DontDestroyOnLoad(gameObject);
 		if (FindObjectsOfType(typeof(JSInterface)).Length > 1) {
 			Destroy(gameObject);
 		} else {
+			instance = this;
 			init += 1;
 		}
 	}

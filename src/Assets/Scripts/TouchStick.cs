@@ -23,7 +23,7 @@ public class TouchStick : MonoBehaviour {
 		rt.GetWorldCorners(v);
 		rect = new Rect(v[0].x-60, v[0].y-60, (v[2].x-v[0].x)+120, v[2].y-v[0].y+120);
 		width = v[2].x-v[0].x;
-		center = new Vector2(v[0].x+0.5f*width, v[0].y+0.5f*width);
+		center = new Vector2(v[0].x+0.5f*width, v[0].y+0.5f*(v[2].y-v[0].y));
 		
 	}
 

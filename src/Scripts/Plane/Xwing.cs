@@ -171,7 +171,7 @@ public class Xwing : Airplane
 				gearState = 2;
 				collisions[0].enabled = false;
 				collisions[1].enabled = true;
-				GetComponent<Rigidbody>().centerOfMass = CoM;
+				GetComponent<Rigidbody>().centerOfMass = CoMLand;
 			}
 		}
 		else

@@ -96,7 +96,7 @@ public class TurretTest : MonoBehaviour
 			transform.localEulerAngles = localEulerAngles;
 			vector = Vector3.zero;
 		}
-		GetComponent<Rigidbody>().angularVelocity = turnRate * (transform.parent.TransformDirection(vector) + transform.TransformDirection(vector2));
+		GetComponent<Rigidbody>().angularVelocity = turnRate * ((transform.parent ? transform.parent.TransformDirection(vector) : vector) + transform.TransformDirection(vector2));
 		if (transform.parent)
 		{
 			transform.rotation = Quaternion.LookRotation(transform.forward, transform.parent.up);

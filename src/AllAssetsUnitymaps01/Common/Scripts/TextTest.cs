@@ -125,10 +125,10 @@ public class TextTest : MonoBehaviour {
 					else {
 						ui_msgbox.gameObject.SetActive(false);
 					}
+					msgCountdown = objectives[obj_index].countdown;
+					msgCountUp = 1;
+					msg_i++;
 				}
-				msgCountdown = objectives[obj_index].countdown;
-				msgCountUp = 1;
-				msg_i++;
 			}
 		}
 		else if (objectives[obj_index].type == 7) {

@@ -186,7 +186,7 @@ public class MenuControl : MonoBehaviour {
 	public int fuel;
 
 	public long finishBD;
-	public long finishUD;
+	public long[] finishUD = new long[4];
 	public long startTicks;
 	public int frameCount;
 	public int rewardCount;
@@ -720,11 +720,11 @@ public class MenuControl : MonoBehaviour {
 							h = (long)tupd.TotalHours;
 							textUTime [j].text = menuText.tarrDynamic [18] + h.ToString ("D2") + ":" + tupd.Minutes.ToString ("D2") + ":" + tupd.Seconds.ToString ("D2");
 
-							finishUD = (long)(2 * Mathf.Pow ((float)tupd.TotalMinutes, 0.33f));
-							if (finishUD < 1) {
-								finishUD = 1;
+							finishUD [j] = (long)(2 * Mathf.Pow ((float)tupd.TotalMinutes, 0.33f));
+							if (finishUD [j] < 1) {
+								finishUD [j] = 1;
 							}
-							textUFPrice [j].text = finishUD.ToString ("#,##0");
+							textUFPrice [j].text = finishUD [j].ToString ("#,##0");
 						}
 					}
 				}
@@ -1182,7 +1182,7 @@ public class MenuControl : MonoBehaviour {
 						break;
 					}
 				}
-				for (i = 0; i < GameData.sceneUnlock.Length; i++) {
+				for (i = 0; goldReward != 4 && i < GameData.sceneUnlock.Length; i++) {
 					if (GameData.sceneUnlock [i].gameMode == gameMode && GameData.sceneUnlock [i].missionID == missionsPassed - 1 ) {
 						GameData.gameSave.sceneUnlock [i] = 1;
 						goldReward = 5;
@@ -1214,6 +1214,7 @@ public class MenuControl : MonoBehaviour {
 					DialogButton (8);
 					rewardCount = 0;
 					rewardState = 5;
+					GameData.SaveGame ();
 				} else if ((gameMode == 0 && missionsPassed == 5) || (gameMode == 1 && missionsPassed == 5) || (gameMode == 2 && missionsPassed == 5)) {
 					dialogTitle.text = menuText.tarrDynamic[26];
 					dialogDesc.text = menuText.tarrDynamic[27];
@@ -1275,6 +1276,7 @@ public class MenuControl : MonoBehaviour {
 					DialogButton (8);
 					rewardCount = 0;
 					rewardState = 5;
+					GameData.SaveGame ();
 				} else {
 					rewardCount = 0;
 					rewardState = -1;
@@ -1831,10 +1833,10 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	public virtual void ButtonUpgradeFin (int sID) {
-		if (GameData.gameSave.diamonds >= finishUD) {
+		if (GameData.gameSave.diamonds >= finishUD [sID]) {
 			PlaySound (0);
-			GameData.gameSave.diamonds -= finishUD;
-			GameData.gameSave.totalGoldSpent += finishUD;
+			GameData.gameSave.diamonds -= finishUD [sID];
+			GameData.gameSave.totalGoldSpent += finishUD [sID];
 			GameData.gameSave.planeSave [planeID].upgradeState [sID] = 0;
 			GameData.gameSave.planeSave [planeID].upgradeStage [sID] ++;
 			GameData.gameSave.planeSave [planeID].upgradeTime [sID] = 0;
