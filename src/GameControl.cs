@@ -1141,12 +1141,17 @@ public class GameControl : MonoBehaviour {
       ui_weapon.text = "1";
     }
 
-    mark.gameObject.SetActive(false);
     if (objectives[obj_index].enemy.Length > 0 && objectives[obj_index].enemy[0] != null) {
       if (player.sec_weapon == 3 && isReplay == 0 && objectives[obj_index].enemy[0].tag != "AirR") {
         if (objectives[obj_index].type == 1 || objectives[obj_index].type == 11) {
           mark.gameObject.SetActive(true);
         }
+        else {
+          mark.gameObject.SetActive(false);
+        }
+      }
+      else {
+        mark.gameObject.SetActive(false);
       }
     }
     else {
