@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J24 (AI) and J25 (weapons and damage) in the game scene the host starts, with the stand-in's physics.
+// The AI, and weapons and damage, in the game scene the host starts, with the stand-in's physics.
 public class CombatTests : GameTest
 {
 	GameControl game;

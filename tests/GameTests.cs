@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The game scene (J18-J23, J26): missions flown from the menu through the host, steered by tilting the phone.
+// The game scene: missions flown from the menu through the host, steered by tilting the phone.
 public class GameTests : GameTest
 {
 	GameControl g;

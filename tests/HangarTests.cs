@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// The hangar (J5), buying planes (J6), upgrades (J7) and fuel (J8), driven through the host's menu.
+// The hangar, buying planes, upgrades and fuel, driven through the host's menu.
 public class HangarTests : GameTest
 {
 	MenuControl m;

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Build;
 
-// J28: the scene scripts, each in a small scene of the stand-in (ObjectTransform in the host's game scene).
+// The scene scripts, each in a small scene of the stand-in (ObjectTransform in the host's game scene).
 public class SceneScriptTests : GameTest
 {
 	void Scene(Action build, int frames = 1)

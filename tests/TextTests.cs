@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Build;
 
-// J27: menu and game texts from the text files, mission texts over the objectives, and the text tools.
+// Menu and game texts from the text files, mission texts over the objectives, and the text tools.
 public class TextTests : GameTest
 {
 	static string[] Lines(string file) => File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources/Texts/" + file + ".txt"));
