@@ -854,8 +854,7 @@ public class MenuControl : MonoBehaviour {
 			this.uiSpec [i].localScale = new Vector3 (offset, this.uiSpec [i].localScale.y, this.uiSpec [i].localScale.z);
 			planePV[pID] += this.uiSpec [i].localScale.x;
 
-			offset = 0;
-			this.uiDelta [i].localScale = new Vector3 (offset, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
+			this.uiDelta [i].localScale = new Vector3 (0, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
 			textSpecStages [i].text = GameData.gameSave.planeSave [pID].upgradeStage[i].ToString () + "<size=30>/ 5</size>";
 			usTotal += GameData.gameSave.planeSave [pID].upgradeStage [i];
 		}
@@ -865,8 +864,7 @@ public class MenuControl : MonoBehaviour {
 			for (int i = 0; i < 4; i++) {
 				offset = GameData.planeData [pID].spec [i];
 				this.uiSpec [i].localScale = new Vector3 (offset, this.uiSpec [i].localScale.y, this.uiSpec [i].localScale.z);
-				int delta = 0;
-				this.uiDelta [i].localScale = new Vector3 (delta, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
+				this.uiDelta [i].localScale = new Vector3 (0, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
 			}
 
 			panelStart.gameObject.SetActive (false);
@@ -1380,8 +1378,7 @@ public class MenuControl : MonoBehaviour {
 		}
 		// Panels Active
 		for (int i = 0; i < 4; i++) {
-			int j = 0;
-			this.uiDelta [i].localScale = new Vector3 (j, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
+			this.uiDelta [i].localScale = new Vector3 (0, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
 		}
 		menuPlane.gameObject.SetActive (true);
 		panelSpec.localPosition = new Vector3 (panelSpec.localPosition.x, -215, panelSpec.localPosition.z);
@@ -1790,8 +1787,7 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	public virtual void ButtonBuyUpgrade (int sID) {
-		int uStage = 0;
-		uStage = GameData.gameSave.planeSave [planeID].upgradeStage [sID];
+		int uStage = GameData.gameSave.planeSave [planeID].upgradeStage [sID];
 		if (GameData.gameSave.funds >= GameData.planeData [planeID].upgradeData [uStage].priceFund) {
 			PlaySound (0);
 			GameData.gameSave.funds -= GameData.planeData [planeID].upgradeData [uStage].priceFund;
@@ -1812,8 +1808,7 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	public virtual void ButtonBuyUpgradeGold (int sID) {
-		int uStage;
-		uStage = GameData.gameSave.planeSave [planeID].upgradeStage [sID];
+		int uStage = GameData.gameSave.planeSave [planeID].upgradeStage [sID];
 		if (GameData.gameSave.diamonds >= GameData.planeData [planeID].upgradeData [uStage].priceDiamond) {
 			PlaySound (0);
 			GameData.gameSave.diamonds -= GameData.planeData [planeID].upgradeData [uStage].priceDiamond;
@@ -2084,8 +2079,7 @@ public class MenuControl : MonoBehaviour {
 			} else if (menuBackID == 11) {
 				textTitle.text = menuText.tarrDynamic[3];
 				for (int i = 0; i < 4; i++) {
-					int j2 = 0;
-					this.uiDelta [i].localScale = new Vector3 (j2, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
+					this.uiDelta [i].localScale = new Vector3 (0, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
 				}
 				menuPlane.gameObject.SetActive (true);
 				menuUpgrade.gameObject.SetActive (false);
@@ -2094,8 +2088,7 @@ public class MenuControl : MonoBehaviour {
 			} else if (menuBackID == 21) {
 				textTitle.text = menuText.tarrDynamic[3];
 				for (int i = 0; i < 4; i++) {
-					int j2 = 0;
-					this.uiDelta [i].localScale = new Vector3 (j2, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
+					this.uiDelta [i].localScale = new Vector3 (0, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
 				}
 				menuPlane.gameObject.SetActive (true);
 				menuUpgrade.gameObject.SetActive (false);
@@ -2104,8 +2097,7 @@ public class MenuControl : MonoBehaviour {
 			} else if (menuBackID == 31) {
 				textTitle.text = menuText.tarrDynamic[3];
 				for (int i = 0; i < 4; i++) {
-					int j2 = 0;
-					this.uiDelta [i].localScale = new Vector3 (j2, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
+					this.uiDelta [i].localScale = new Vector3 (0, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
 				}
 				menuPlane.gameObject.SetActive (true);
 				menuUpgrade.gameObject.SetActive (false);
@@ -2114,8 +2106,7 @@ public class MenuControl : MonoBehaviour {
 			} else if (menuBackID == 4) {
 				textTitle.text = menuText.tarrDynamic[3];
 				for (int i = 0; i < 4; i++) {
-					int j2 = 0;
-					this.uiDelta [i].localScale = new Vector3 (j2, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
+					this.uiDelta [i].localScale = new Vector3 (0, this.uiDelta [i].localScale.y, this.uiDelta [i].localScale.z);
 				}
 				menuPlane.gameObject.SetActive (true);
 				menuUpgrade.gameObject.SetActive (false);
