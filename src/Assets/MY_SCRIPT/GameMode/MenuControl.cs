@@ -216,15 +216,15 @@ public class MenuControl : MonoBehaviour {
 		EvneTixManager.RewardVideoAd.OnAdFailedToLoad += OnRewardAdFailed;
 
 		JSInterface[] jsIFace = FindObjectsOfType(typeof(JSInterface)) as JSInterface[];
-		foreach(JSInterface j in jsIFace)
+		foreach(JSInterface js in jsIFace)
 		{
-			if(j.init == 1)
+			if(js.init == 1)
 			{
-				jsInterface = j;
+				jsInterface = js;
 				// Register this GameControl
-				j.menuControl = this;
-				j.gameControl = null;
-				myIAP = j.gameObject.GetComponent(typeof(MyIAPManager)) as MyIAPManager;
+				js.menuControl = this;
+				js.gameControl = null;
+				myIAP = js.gameObject.GetComponent(typeof(MyIAPManager)) as MyIAPManager;
 				break;
 			}
 		}
@@ -356,10 +356,10 @@ public class MenuControl : MonoBehaviour {
 		{
 			menuID = PlayerPrefs.GetInt ("MenuID");
 		}
-		int j = 0;
+		int savedPlaneID = 0;
 		if (PlayerPrefs.HasKey ("PlaneID")) 
 		{
-			j = PlayerPrefs.GetInt ("PlaneID");
+			savedPlaneID = PlayerPrefs.GetInt ("PlaneID");
 		}
 		// Settings
 		if (PlayerPrefs.HasKey ("volume_music")) {
@@ -405,13 +405,13 @@ public class MenuControl : MonoBehaviour {
 			toggleRPM.isOn = false;
 		}
 
-		InitPlane (j);
+		InitPlane (savedPlaneID);
 
 		PlayerPrefs.SetInt ("MenuID", 0);
 		for (int i = 0; i < GameData.campaignData.Length; i++) {
 			campaignPercent [i] = 0;
-			for (int j2 = 0; j2 < GameData.gameSave.campaignSave [i].missionState.Length; j2++) {
-				if (GameData.gameSave.campaignSave [i].missionState [j2] == 1) {
+			for (int j = 0; j < GameData.gameSave.campaignSave [i].missionState.Length; j++) {
+				if (GameData.gameSave.campaignSave [i].missionState [j] == 1) {
 					campaignPercent [i]++;
 				}
 			} 
@@ -559,9 +559,9 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	public virtual void OnExitGame () {
-		AndroidJavaClass up=new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
-		AndroidJavaObject jo=up.GetStatic<AndroidJavaObject> ("currentActivity"); 
-		jo.Call("onExitGame");
+		AndroidJavaClass unityPlayer=new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
+		AndroidJavaObject activity=unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity"); 
+		activity.Call("onExitGame");
 	}
 
 	public virtual void UpdateMap () {
@@ -627,9 +627,9 @@ public class MenuControl : MonoBehaviour {
 		textTime.text = t_fuel.Hours.ToString("D2") + ":" + t_fuel.Minutes.ToString("D2") + ":" + t_fuel.Seconds.ToString("D2");
 		if (ticks_fuel > 0)
 		{
-			long i = ticks_fuel / GameData.fuelTicks;
-			GameData.gameSave.fuel += (int)(i+1);
-			ticks_fuel -= GameData.fuelTicks * i;
+			long periods = ticks_fuel / GameData.fuelTicks;
+			GameData.gameSave.fuel += (int)(periods+1);
+			ticks_fuel -= GameData.fuelTicks * periods;
 			GameData.gameSave.fuelTime = DateTime.UtcNow.Ticks + GameData.fuelTicks - ticks_fuel;
 
 			if (GameData.gameSave.fuel > GameData.maxFuel) {
@@ -825,7 +825,7 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	public virtual void InitPlane (int pID) {
-		Vector3 v3;
+		Vector3 groundOffset;
 		float offset;
 
 		planeID = pID;
@@ -836,9 +836,9 @@ public class MenuControl : MonoBehaviour {
 		player = Instantiate (airplanes [pID], initTrans.position, initTrans.rotation) as Airplane;
 		player.isAI = true;
 		player.SetGearDown ();
-		v3 = player.GroundOffset;
-		v3.x = 0;
-		player.transform.position += v3;
+		groundOffset = player.GroundOffset;
+		groundOffset.x = 0;
+		player.transform.position += groundOffset;
 		// AI Plane
 		player.transform.eulerAngles = new Vector3 (player.transform.eulerAngles.x + player.GroundOffset.x, player.transform.eulerAngles.y, player.transform.eulerAngles.z);
 		player.isMenu = true;
@@ -938,8 +938,8 @@ public class MenuControl : MonoBehaviour {
 		UpdateTime ();
 	}
 
-	public virtual void PlaySound (int c) {
-		menu_sound.clip = sound_clips [c];
+	public virtual void PlaySound (int clipIndex) {
+		menu_sound.clip = sound_clips [clipIndex];
 		menu_sound.Play();
 	}
 
@@ -1150,7 +1150,7 @@ public class MenuControl : MonoBehaviour {
 
 	public virtual void UpdateReward() {
 		int i;
-		int goldReward;
+		int rewardKind;
 		int rewardPercent = 0;
 		int rewardGold = 0;
 		switch (rewardState) {
@@ -1170,24 +1170,24 @@ public class MenuControl : MonoBehaviour {
 			break;
 		case 2: 		// state 2: next
 			if (rewardCount > 30) {
-				goldReward = -1;
+				rewardKind = -1;
 				for (i = 0; i < GameData.goldReward.Length; i++) {
 					if (GameData.goldReward [i].gameMode == gameMode && GameData.goldReward [i].missionID == missionsPassed - 1) {
 						rewardPercent = GameData.goldReward [i].percent;
 						rewardGold = GameData.goldReward [i].gold;
 						imageRewardCampaign.sprite = picsCampaign[gameMode];
-						goldReward = 4;
+						rewardKind = 4;
 						break;
 					}
 				}
-				for (i = 0; goldReward != 4 && i < GameData.sceneUnlock.Length; i++) {
+				for (i = 0; rewardKind != 4 && i < GameData.sceneUnlock.Length; i++) {
 					if (GameData.sceneUnlock [i].gameMode == gameMode && GameData.sceneUnlock [i].missionID == missionsPassed - 1 ) {
 						GameData.gameSave.sceneUnlock [i] = 1;
-						goldReward = 5;
+						rewardKind = 5;
 						break;
 					}
 				}
-				if (goldReward == 4) {
+				if (rewardKind == 4) {
 					GameData.gameSave.diamonds += rewardGold;
 					GameData.gameSave.totalGoldEarned += rewardGold;
 					dialogTitle.text = menuText.tarrDynamic[23];	
@@ -1203,7 +1203,7 @@ public class MenuControl : MonoBehaviour {
 					PlayerPrefs.SetInt ("MissionPassed", 0);
 					GameData.SaveGame ();
 
-				} else if (goldReward == 5) {
+				} else if (rewardKind == 5) {
 					dialogTitle.text = menuText.tarrDynamic[25];
 					imageSceneUnlocked.sprite = picsScene [i];
 					dialogDesc.text = string.Empty;	
@@ -1257,15 +1257,15 @@ public class MenuControl : MonoBehaviour {
 			break;
 		case 4:			// state 4: next
 			if (rewardCount > 30) {
-				goldReward = -1;
+				rewardKind = -1;
 				for (i = 0; i < GameData.sceneUnlock.Length; i++) {
 					if (GameData.sceneUnlock [i].gameMode == gameMode && GameData.sceneUnlock [i].missionID == missionsPassed - 1) {
 						GameData.gameSave.sceneUnlock [i] = 1;
-						goldReward = 5;
+						rewardKind = 5;
 						break;
 					}
 				}
-				if (goldReward == 5) {
+				if (rewardKind == 5) {
 					dialogTitle.text = menuText.tarrDynamic[25];
 					imageSceneUnlocked.sprite = picsScene [i];
 					dialogDesc.text = string.Empty;
