@@ -240,7 +240,7 @@ public class MenuControl : MonoBehaviour {
 		}
 
 		// ReflectionProbe
-		Shader.SetGlobalColor ("GlobalColor", new Color (1, 1, 1, 1));
+		Shader.SetGlobalColor ("GlobalColor", Color.white);
 		Shader.SetGlobalTexture ("CubeMap", cubeMap);
 
 		// Fade Out Screen
@@ -2040,7 +2040,7 @@ public class MenuControl : MonoBehaviour {
 					Orbit.eulerAngles = new Vector3 (2, 150, Orbit.eulerAngles.z);
 					camPos.localPosition = new Vector3 (camPos.localPosition.x, camPos.localPosition.y, -30);
 					dir = 1;
-					orbitXY = new Vector2 (0, 0);
+					orbitXY = Vector2.zero;
 				}
 			} else if (menuBackID == 1) {
 				canvasCampaign.gameObject.SetActive (true);
