@@ -37,7 +37,7 @@ public class Xwing : Airplane
 			}
 			else
 			{
-				joystick = new Vector3(0f, 0f, 0f);
+				joystick = Vector3.zero;
 				throttle = 0;
 			}
 		}
@@ -101,7 +101,6 @@ public class Xwing : Airplane
 			cross_ur = Vector3.Cross(cross_fu, Vector3.up);
 			cross_ff = Vector3.Cross(transform.forward, cross_ur);
 			cross_rr = Vector3.Cross(transform.right, cross_fu);
-			float num = Vector3.Dot(cross_fu, transform.up);
 			if (gearState == 2)
 			{
 				addTorq = -0.5f * aeroPitch * (joystick.y * transform.right);
@@ -213,31 +212,31 @@ public class Xwing : Airplane
 		{
 			if (sec_weapon == 0)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(
+				GameObject bombObj = UnityEngine.Object.Instantiate(
 					bomb,
 					transform.position + BombRack.y * transform.up + BombRack.z * transform.forward,
 					transform.rotation);
-				gameObject.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity;
-				((Bomb)gameObject.GetComponent(typeof(Bomb))).self = this;
+				bombObj.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity;
+				((Bomb)bombObj.GetComponent(typeof(Bomb))).self = this;
 			}
 			else if (sec_weapon == 1)
 			{
 				RocketRack.x = RocketRack.x * -1;
-				GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(
+				GameObject rocketObj = UnityEngine.Object.Instantiate(
 					rocket,
 					transform.position + RocketRack.x * transform.right + RocketRack.y * transform.up,
 					transform.rotation);
-				gameObject2.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity - Vector3.up;
-				((Rocket)gameObject2.GetComponent(typeof(Rocket))).self = this;
+				rocketObj.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity - Vector3.up;
+				((Rocket)rocketObj.GetComponent(typeof(Rocket))).self = this;
 			}
 			else if (sec_weapon == 2)
 			{
-				GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(
+				GameObject torpedoObj = UnityEngine.Object.Instantiate(
 					torpedo,
 					transform.position + BombRack.y * transform.up + BombRack.z * transform.forward,
 					transform.rotation);
-				gameObject3.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity;
-				((Torpedo)gameObject3.GetComponent(typeof(Torpedo))).self = this;
+				torpedoObj.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity;
+				((Torpedo)torpedoObj.GetComponent(typeof(Torpedo))).self = this;
 			}
 			bombdrop = false;
 		}
@@ -251,12 +250,11 @@ public class Xwing : Airplane
 			{
 				trailStrenth = Mathf.Clamp01(GetComponent<Rigidbody>().angularVelocity.magnitude * relativeSpeed.z / 70f - 0.7f);
 			}
-			float a = trailStrenth;
 			Color color = trailMat.color;
-			color.a = a;
+			color.a = trailStrenth;
 			trailMat.color = color;
 		}
 
-		EAudio.pitch = 0.75f + 0.5f * (float)throttle;
+		EAudio.pitch = 0.75f + 0.5f * throttle;
 	}
 }
