@@ -414,7 +414,7 @@ public class Airplane : Target {
 				GetComponent<Rigidbody>().drag = 10;
 				GetComponent<Rigidbody>().angularDrag = 0.5f;
 			}else{
-				joystick = new Vector3(0, 0, 0);
+				joystick = Vector3.zero;
 				throttle = 0;
 			}
 		}
@@ -444,7 +444,7 @@ public class Airplane : Target {
 			for(i=0; i<wCollider.Length; i++){
 				if(wCollider[i].isGrounded){
 					if(touchDown==0 && knots>20 && tireSmoke!=null){
-						thisExplosion = (GameObject)Instantiate(tireSmoke, transform.position+tireOffset[1]*transform.up+tireOffset[2]*transform.forward, transform.rotation);
+						thisExplosion = Instantiate(tireSmoke, transform.position+tireOffset[1]*transform.up+tireOffset[2]*transform.forward, transform.rotation);
 						thisExplosion.transform.parent = transform;
 					}
 					touchDown=30;
@@ -716,7 +716,7 @@ public class Airplane : Target {
 
 		for(i=0; i<gunCount.Length;i++){
 			if(gunOn && bulletCount==gunCount[i]){
-				iBullet = (Bullet)Instantiate(bullet, Gun[i].position, transform.rotation);
+				iBullet = Instantiate(bullet, Gun[i].position, transform.rotation);
 				iBullet.strength = bStrength;
 				iBullet.self = this;
 			}
@@ -726,7 +726,7 @@ public class Airplane : Target {
 		if(bombdrop && bombCount==0){
 			if(sec_weapon==0){ // Chaingun only
 			}else if(sec_weapon==3){ // Bombs
-				GameObject bombObj = (GameObject)Instantiate(bomb, transform.position+BombRack.y*transform.up + BombRack.z*transform.forward, transform.rotation);
+				GameObject bombObj = Instantiate(bomb, transform.position+BombRack.y*transform.up + BombRack.z*transform.forward, transform.rotation);
 				bombObj.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity;
 				((Bomb)bombObj.GetComponent(typeof(Bomb))).self = this;
 				((Bomb)bombObj.GetComponent(typeof(Bomb))).strength = 500*bStrength;
@@ -737,7 +737,7 @@ public class Airplane : Target {
 					GCtrl.ui_weapon.text = "0";
 				}
 			}else if(sec_weapon==5){ // Small bombs
-				GameObject bombObj = (GameObject)Instantiate(bomb, transform.position+BombRack.y*transform.up + BombRack.z*transform.forward, transform.rotation);
+				GameObject bombObj = Instantiate(bomb, transform.position+BombRack.y*transform.up + BombRack.z*transform.forward, transform.rotation);
 				bombObj.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity;
 				((Bomb)bombObj.GetComponent(typeof(Bomb))).self = this;
 				((Bomb)bombObj.GetComponent(typeof(Bomb))).strength = 500*bStrength;
@@ -749,7 +749,7 @@ public class Airplane : Target {
 				}
 			}else if(sec_weapon==1){ // Rockets
 				RocketRack.x *= -1;
-				GameObject rocketObj = (GameObject)Instantiate(rocket, transform.position+RocketRack.x*transform.right + RocketRack.y*transform.up, transform.rotation);
+				GameObject rocketObj = Instantiate(rocket, transform.position+RocketRack.x*transform.right + RocketRack.y*transform.up, transform.rotation);
 				rocketObj.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity-Vector3.up;
 				((Rocket)rocketObj.GetComponent(typeof(Rocket))).self = this;
 				((Rocket)rocketObj.GetComponent(typeof(Rocket))).strength = 100*bStrength;
@@ -768,7 +768,7 @@ public class Airplane : Target {
 					bombCount = 5;
 				}
 			}else if(sec_weapon==2){ // Torpedo
-				GameObject torpedoObj = (GameObject)Instantiate(torpedo, transform.position+BombRack.y*transform.up + BombRack.z*transform.forward, transform.rotation);
+				GameObject torpedoObj = Instantiate(torpedo, transform.position+BombRack.y*transform.up + BombRack.z*transform.forward, transform.rotation);
 				torpedoObj.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity;
 				((Torpedo)torpedoObj.GetComponent(typeof(Torpedo))).self = this;
 				((Torpedo)torpedoObj.GetComponent(typeof(Torpedo))).strength = 500*bStrength;
@@ -870,7 +870,7 @@ public class Airplane : Target {
 		}else if(gearState==2){ //Landing gear touch the runaway
 			grounded=true;
 			if(!isMenu && knots>20 && tireSmoke!=null && wCollider.Length==0){
-				tempExplosion = (GameObject)Instantiate(tireSmoke, transform.position+tireOffset[1]*transform.up + tireOffset[2]*transform.forward, transform.rotation);
+				tempExplosion = Instantiate(tireSmoke, transform.position+tireOffset[1]*transform.up + tireOffset[2]*transform.forward, transform.rotation);
 				tempExplosion.transform.parent = transform;
 			}
 		}
@@ -1465,7 +1465,7 @@ public class Airplane : Target {
 		EAudio.pitch = 0.8f;
 		EAudio.Play();
 		if(smoke!=null){
-			thisExplosion = (GameObject)Instantiate(smoke, transform.position, Quaternion.identity);
+			thisExplosion = Instantiate(smoke, transform.position, Quaternion.identity);
 			thisExplosion.transform.parent = transform;
 		}
 		if(bigExp!=null){
