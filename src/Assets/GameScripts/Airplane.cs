@@ -789,9 +789,9 @@ public class Airplane : Target {
 			}else{
 				trailStrenth = Mathf.Clamp01(trailStrenth + GetComponent<Rigidbody>().angularVelocity.magnitude*relativeSpeed.z/70-0.7f);
 			}
-			Color tempC = trailMat.color;
-			tempC.a = trailStrenth;
-			trailMat.color = tempC;
+			Color color = trailMat.color;
+			color.a = trailStrenth;
+			trailMat.color = color;
 		}
 		
 		if(EAudio.clip==E){
@@ -850,7 +850,7 @@ public class Airplane : Target {
 
 	public override void OnCollisionEnter(Collision collision){
 		GameObject tempExplosion = null;
-		float landThreshold = 0;
+		float landThreshold;
 		if(isDead){return;}
 		if(gearState==2){
 			landThreshold = 14;
@@ -932,8 +932,7 @@ public class Airplane : Target {
 	//                     飞行控制 / Control
 	// ================================================================
 	public override void PlayerControl(){
-		Vector2 deviceForce;
-		deviceForce = default(Vector2);
+		Vector2 deviceForce = default(Vector2);
 		if(GCtrl.frame_i<90){
 			joystick = Vector3.zero;
 		}else{
@@ -1406,11 +1405,8 @@ public class Airplane : Target {
 
 	public override void PatrolControl(){
 		float dz;
-		dz = default(float);
 		float dy;
-		dy = default(float);
 		Vector3 cross_wp;
-		cross_wp = default(Vector3);
 		if(this.gameObject.tag=="AirG" && GCtrl.objectives[GCtrl.obj_index].type==1){
 			for(i=0; i<GCtrl.objectives[GCtrl.obj_index].enemy.Length; i++){
 				if(GCtrl.objectives[GCtrl.obj_index].enemy[i]==null){    continue;    }
