@@ -1173,11 +1173,11 @@ public class Airplane : Target {
 		wpv = enemy.position + mag/500.0f*enemy.GetComponent<Rigidbody>().velocity - transform.position;
 		wpv.Normalize();
 		Vector3 cross_ur = Vector3.Normalize(Vector3.Cross(GetComponent<Rigidbody>().velocity, Vector3.up));
-		float dot1 = Vector3.Dot(transform.forward, wpv);
-		float dot2 = Vector3.Dot(transform.forward, enemy.forward);
+		float aimDot = Vector3.Dot(transform.forward, wpv);
+		float headingDot = Vector3.Dot(transform.forward, enemy.forward);
 		Vector3 enemyRS = enemy.transform.InverseTransformDirection(enemy.GetComponent<Rigidbody>().velocity);
 		Vector3 distanceToWP = waypoint[wp_i].position - transform.position;
-		if(dot1>0.8f && dot2<-0.8f && mag<300 || dot1>0.7f && mag<80){
+		if(aimDot>0.8f && headingDot<-0.8f && mag<300 || aimDot>0.7f && mag<80){
 			sub_state=1;
 			joystick.x = 1;
 			joystick.y = -1;
@@ -1185,11 +1185,11 @@ public class Airplane : Target {
 		}else{
 			throttle = throttle + 0.002f*(enemyRS.z-relativeSpeed.z) + 0.002f*(mag-chaseDistance);
 			levelDot = Vector3.Dot(transform.forward, -Vector3.up);
-			if(dot1>0){
+			if(aimDot>0){
 				sub_state=3;
 				joystick.x = -10*Vector3.Dot(cross_ur, wpv);
 				joystick.y = -10*Vector3.Dot(transform.up, wpv);
-			}else if(dot1>-0.7f || dot2<0.7f || mag>400){
+			}else if(aimDot>-0.7f || headingDot<0.7f || mag>400){
 				sub_state=4;
 				joystick.x = -10*Vector3.Dot(cross_ur, wpv);
 				joystick.y = -10*levelDot;
@@ -1206,7 +1206,7 @@ public class Airplane : Target {
 				joystick.y = -5.0f*levelDot + Mathf.Sin(GCtrl.frame_i*0.019f+EPitch*30);
 				throttle=1;
 			}
-			if(dot1<0.7f && mag<1000){
+			if(aimDot<0.7f && mag<1000){
 				joystick.x = Mathf.Clamp(joystick.x, -ai_strenthR, ai_strenthR);
 				joystick.y = Mathf.Clamp(joystick.y, -ai_strenthP, ai_strenthP);
 			}else{
@@ -1218,7 +1218,7 @@ public class Airplane : Target {
 			}
 			throttle = Mathf.Clamp(throttle, 0.5f, 1);
 		}
-		if(mag<400 && dot1>0.95f){
+		if(mag<400 && aimDot>0.95f){
 			gunOn = true;
 		}else{
 			gunOn = false;
