@@ -97,7 +97,7 @@ public class CameraControl : MonoBehaviour{
 		compRot = new Vector3[3];
 		compRot[0] = new Vector3(1.25F, -1.88F, -0.31F);
 		compRot[1] = new Vector3(-1.2F, -4.0F, 0.85F);
-		compRot[2] = new Vector3(0, 0, 0);
+		compRot[2] = Vector3.zero;
 	}
 
 	public void Start(){
