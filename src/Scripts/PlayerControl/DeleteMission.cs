@@ -13,13 +13,12 @@ public class DeleteMission : MonoBehaviour
 	}
 	public virtual void Start()
 	{
-		int num;
-		num = 0;
-		Objective[] array = new Objective[mission.objectives.Length - 1];
-		for (; num < array.Length; num++)
+		int i = 0;
+		Objective[] objectives = new Objective[mission.objectives.Length - 1];
+		for (; i < objectives.Length; i++)
 		{
-			array[num] = mission.objectives[(num < position) ? num : (num + 1)];
+			objectives[i] = mission.objectives[(i < position) ? i : (i + 1)];
 		}
-		mission.objectives = array;
+		mission.objectives = objectives;
 	}
 }

@@ -17,13 +17,12 @@ public class InsertMission : MonoBehaviour
 
 	public virtual void Start()
 	{
-		int num;
-		num = 0;
-		Objective[] array = new Objective[mission.objectives.Length + 1];
-		for (; num < array.Length; num++)
+		int i = 0;
+		Objective[] objectives = new Objective[mission.objectives.Length + 1];
+		for (; i < objectives.Length; i++)
 		{
-			array[num] = (num < insert) ? mission.objectives[num] : ((num == insert) ? missionFrom.objectives[indexFrom] : mission.objectives[num - 1]);
+			objectives[i] = (i < insert) ? mission.objectives[i] : ((i == insert) ? missionFrom.objectives[indexFrom] : mission.objectives[i - 1]);
 		}
-		mission.objectives = array;
+		mission.objectives = objectives;
 	}
 }
