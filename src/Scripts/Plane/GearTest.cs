@@ -21,55 +21,50 @@ public class GearTest : MonoBehaviour
 
 	public virtual void Start()
 	{
-		int num;
-		num = 0;
-		for (; num < wCollider.Length; num++)
+		int i = 0;
+		for (; i < wCollider.Length; i++)
 		{
-			wCollider[num].motorTorque = 1f;
+			wCollider[i].motorTorque = 1f;
 		}
 	}
 
 
 	public virtual void Update()
 	{
-		int num;
-		num = 0;
-		GameObject o = null;
+		int i;
+		GameObject smoke = null;
 		if (plane.gearState == 2)
 		{
-			num = 0;
-			for (; num < wCollider.Length; num++)
+			i = 0;
+			for (; i < wCollider.Length; i++)
 			{
-				wCollider[num].GetWorldPose(out wPos, out wQuat);
-				susPosition[num] = -wCollider[num].suspensionDistance - wCollider[num].transform.InverseTransformPoint(wPos).y;
-				float x = susPosition[num];
-				Vector3 localPosition = wheel[num].localPosition;
-				localPosition.x = x;
-				wheel[num].localPosition = localPosition;
+				wCollider[i].GetWorldPose(out wPos, out wQuat);
+				susPosition[i] = -wCollider[i].suspensionDistance - wCollider[i].transform.InverseTransformPoint(wPos).y;
+				Vector3 localPosition = wheel[i].localPosition;
+				localPosition.x = susPosition[i];
+				wheel[i].localPosition = localPosition;
 			}
 		}
 		else
 		{
-			num = 0;
-			for (; num < wCollider.Length; num++)
+			i = 0;
+			for (; i < wCollider.Length; i++)
 			{
-				susPosition[num] = 0f;
-				int num2 = 0;
-				Vector3 localPosition = wheel[num].localPosition;
-				float x = num2;
-				localPosition.x = x;
-				wheel[num].localPosition = localPosition;
+				susPosition[i] = 0f;
+				Vector3 localPosition = wheel[i].localPosition;
+				localPosition.x = 0f;
+				wheel[i].localPosition = localPosition;
 			}
 		}
 		if (!(susPosition[0] + susPosition[1] >= -0.1f))
 		{
 			if (!grounded && tireSmoke != null)
 			{
-				o = (GameObject)UnityEngine.Object.Instantiate(
+				smoke = UnityEngine.Object.Instantiate(
 					tireSmoke,
 					transform.position + plane.tireOffset[1] * transform.up + plane.tireOffset[2] * transform.forward,
 					transform.rotation);
-				o.transform.parent = transform;
+				smoke.transform.parent = transform;
 			}
 			grounded = true;
 		}
@@ -82,27 +77,26 @@ public class GearTest : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		int num;
-		num = 0;
+		int i;
 		if (plane.gearState == 2)
 		{
-			num = 0;
-			for (; num < wCollider.Length; num++)
+			i = 0;
+			for (; i < wCollider.Length; i++)
 			{
-				if (wCollider[num].gameObject.layer == 2)
+				if (wCollider[i].gameObject.layer == 2)
 				{
-					wCollider[num].gameObject.layer = 10;
+					wCollider[i].gameObject.layer = 10;
 				}
 			}
 		}
 		else
 		{
-			num = 0;
-			for (; num < wCollider.Length; num++)
+			i = 0;
+			for (; i < wCollider.Length; i++)
 			{
-				if (wCollider[num].gameObject.layer == 10)
+				if (wCollider[i].gameObject.layer == 10)
 				{
-					wCollider[num].gameObject.layer = 2;
+					wCollider[i].gameObject.layer = 2;
 				}
 			}
 		}
