@@ -18,25 +18,22 @@ public class CopyPlane : MonoBehaviour
 
 	public virtual void Update()
 	{
-		int num;
-		num = 0;
-		int num2;
-		num2 = 0;
+		int i;
 		if (mission == null)
 		{
 			return;
 		}
-		num = 0;
-		for (; num < targetsA.Length; num++)
+		i = 0;
+		for (; i < targetsA.Length; i++)
 		{
-			ReplaceTarget(targetsA[num], targetsB[num]);
-			if ((Airplane)targetsA[num].GetComponent(typeof(Airplane)) != null)
+			ReplaceTarget(targetsA[i], targetsB[i]);
+			if ((Airplane)targetsA[i].GetComponent(typeof(Airplane)) != null)
 			{
-				ReplacePlane((Airplane)targetsA[num].GetComponent(typeof(Airplane)), (Airplane)targetsB[num].GetComponent(typeof(Airplane)));
+				ReplacePlane((Airplane)targetsA[i].GetComponent(typeof(Airplane)), (Airplane)targetsB[i].GetComponent(typeof(Airplane)));
 			}
-			else if ((TargetShip)targetsA[num].GetComponent(typeof(TargetShip)) != null)
+			else if ((TargetShip)targetsA[i].GetComponent(typeof(TargetShip)) != null)
 			{
-				ReplaceShip((TargetShip)targetsA[num].GetComponent(typeof(TargetShip)), (TargetShip)targetsB[num].GetComponent(typeof(TargetShip)));
+				ReplaceShip((TargetShip)targetsA[i].GetComponent(typeof(TargetShip)), (TargetShip)targetsB[i].GetComponent(typeof(TargetShip)));
 			}
 		}
 	}
@@ -44,10 +41,8 @@ public class CopyPlane : MonoBehaviour
 
 	public virtual void ReplaceTarget(Target targetA, Target targetB)
 	{
-		int num;
-		num = 0;
-		int num2;
-		num2 = 0;
+		int j;
+		int i;
 		if (targetA.gameObject.activeSelf)
 		{
 			targetB.gameObject.SetActive(true);
@@ -65,31 +60,31 @@ public class CopyPlane : MonoBehaviour
 		targetB.isDead = targetA.isDead;
 		targetB.isInvincible = targetA.isInvincible;
 		targetB.isTurret = targetA.isTurret;
-		num2 = 0;
-		for (; num2 < mission.objectives.Length; num2++)
+		i = 0;
+		for (; i < mission.objectives.Length; i++)
 		{
-			num = 0;
-			for (; num < mission.objectives[num2].enemy.Length; num++)
+			j = 0;
+			for (; j < mission.objectives[i].enemy.Length; j++)
 			{
-				if (mission.objectives[num2].enemy[num] == targetA.transform)
+				if (mission.objectives[i].enemy[j] == targetA.transform)
 				{
-					mission.objectives[num2].enemy[num] = targetB.transform;
+					mission.objectives[i].enemy[j] = targetB.transform;
 				}
 			}
-			num = 0;
-			for (; num < mission.objectives[num2].friendly.Length; num++)
+			j = 0;
+			for (; j < mission.objectives[i].friendly.Length; j++)
 			{
-				if (mission.objectives[num2].friendly[num] == targetA.transform)
+				if (mission.objectives[i].friendly[j] == targetA.transform)
 				{
-					mission.objectives[num2].friendly[num] = targetB.transform;
+					mission.objectives[i].friendly[j] = targetB.transform;
 				}
 			}
-			num = 0;
-			for (; num < mission.objectives[num2].targets.Length; num++)
+			j = 0;
+			for (; j < mission.objectives[i].targets.Length; j++)
 			{
-				if (mission.objectives[num2].targets[num] == targetA.transform)
+				if (mission.objectives[i].targets[j] == targetA.transform)
 				{
-					mission.objectives[num2].targets[num] = targetB.transform;
+					mission.objectives[i].targets[j] = targetB.transform;
 				}
 			}
 		}
@@ -107,10 +102,8 @@ public class CopyPlane : MonoBehaviour
 
 	public virtual void ReplacePlane(Airplane planeA, Airplane planeB)
 	{
-		int num;
-		num = 0;
-		int num2;
-		num2 = 0;
+		int j;
+		int i;
 		planeB.EPitch = planeA.EPitch;
 		planeB.grounded = planeA.grounded;
 		planeB.spec[0] = planeA.spec[0];
@@ -134,25 +127,25 @@ public class CopyPlane : MonoBehaviour
 		planeB.bombingCount = planeA.bombingCount;
 		planeB.rebornCount = planeA.rebornCount;
 		planeB.sec_weapon = planeA.sec_weapon;
-		num = 0;
-		for (; num < targetsA.Length; num++)
+		j = 0;
+		for (; j < targetsA.Length; j++)
 		{
-			if (planeA.enemy == targetsA[num].transform)
+			if (planeA.enemy == targetsA[j].transform)
 			{
-				planeB.enemy = targetsB[num].transform;
+				planeB.enemy = targetsB[j].transform;
 			}
 		}
 		planeB.waypoint = new Transform[planeA.waypoint.Length];
-		num2 = 0;
-		for (; num2 < planeB.waypoint.Length; num2++)
+		i = 0;
+		for (; i < planeB.waypoint.Length; i++)
 		{
-			planeB.waypoint[num2] = planeA.waypoint[num2];
-			num = 0;
-			for (; num < targetsA.Length; num++)
+			planeB.waypoint[i] = planeA.waypoint[i];
+			j = 0;
+			for (; j < targetsA.Length; j++)
 			{
-				if (planeB.waypoint[num2] == targetsA[num].transform)
+				if (planeB.waypoint[i] == targetsA[j].transform)
 				{
-					planeB.waypoint[num2] = targetsB[num].transform;
+					planeB.waypoint[i] = targetsB[j].transform;
 				}
 			}
 		}
