@@ -36,8 +36,8 @@ public class TurretTest : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		Vector3 vector = new Vector3(0f, joystick.x, 0f);
-		Vector3 vector2 = new Vector3(joystick.y, 0f, 0f);
+		Vector3 yaw = new Vector3(0f, joystick.x, 0f);
+		Vector3 pitch = new Vector3(joystick.y, 0f, 0f);
 		if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
 		{
 			temp_acc.x = 0.5f * Input.GetAxis("Horizontal");
@@ -75,28 +75,28 @@ public class TurretTest : MonoBehaviour
 		{
 			localEulerAngles.x = limitUp;
 			transform.localEulerAngles = localEulerAngles;
-			vector2 = Vector3.zero;
+			pitch = Vector3.zero;
 		}
 		else if (localEulerAngles.x < 90f && localEulerAngles.x > limitDown)
 		{
 			localEulerAngles.x = limitDown;
 			transform.localEulerAngles = localEulerAngles;
-			vector2 = Vector3.zero;
+			pitch = Vector3.zero;
 		}
 		localEulerAngles = transform.localEulerAngles;
 		if (localEulerAngles.y < limitLeft)
 		{
 			localEulerAngles.y = limitLeft;
 			transform.localEulerAngles = localEulerAngles;
-			vector = Vector3.zero;
+			yaw = Vector3.zero;
 		}
 		else if (localEulerAngles.y > limitRight)
 		{
 			localEulerAngles.y = limitRight;
 			transform.localEulerAngles = localEulerAngles;
-			vector = Vector3.zero;
+			yaw = Vector3.zero;
 		}
-		GetComponent<Rigidbody>().angularVelocity = turnRate * ((transform.parent ? transform.parent.TransformDirection(vector) : vector) + transform.TransformDirection(vector2));
+		GetComponent<Rigidbody>().angularVelocity = turnRate * ((transform.parent ? transform.parent.TransformDirection(yaw) : yaw) + transform.TransformDirection(pitch));
 		if (transform.parent)
 		{
 			transform.rotation = Quaternion.LookRotation(transform.forward, transform.parent.up);
@@ -116,25 +116,24 @@ public class TurretTest : MonoBehaviour
 		temp_acc.z = 0.25f * Input.GetAxis("Rudder");
 		joystick += 0.3f * (temp_acc - joystick);
 		transform.rotation = Quaternion.LookRotation(transform.forward, Vector3.up);
-		Vector3 zero = 0.3f * new Vector3(joystick.y, 0f, 0f);
-		GetComponent<Rigidbody>().AddRelativeTorque(zero * GetComponent<Rigidbody>().mass);
-		zero = 0.3f * new Vector3(0f, joystick.x, 0f);
-		zero -= 0.1f * GetComponent<Rigidbody>().angularVelocity;
+		Vector3 torque = 0.3f * new Vector3(joystick.y, 0f, 0f);
+		GetComponent<Rigidbody>().AddRelativeTorque(torque * GetComponent<Rigidbody>().mass);
+		torque = 0.3f * new Vector3(0f, joystick.x, 0f);
+		torque -= 0.1f * GetComponent<Rigidbody>().angularVelocity;
 		if (!(transform.rotation.eulerAngles.x <= 270f))
 		{
 			if (!(transform.rotation.eulerAngles.x >= 300f))
 			{
-				int num = 300;
 				Quaternion rotation = transform.rotation;
 				Vector3 eulerAngles = rotation.eulerAngles;
-				eulerAngles.x = num;
+				eulerAngles.x = 300f;
 				rotation.eulerAngles = eulerAngles;
 				transform.rotation = rotation;
 				GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
-				zero = Vector3.zero;
+				torque = Vector3.zero;
 			}
 		}
-		GetComponent<Rigidbody>().AddTorque(zero * GetComponent<Rigidbody>().mass);
+		GetComponent<Rigidbody>().AddTorque(torque * GetComponent<Rigidbody>().mass);
 	}
 
 
