@@ -10,8 +10,8 @@ public class StringTest : MonoBehaviour
 	public virtual void Start()
 	{
 		string text = "Protect the <color=lime>convoy</color> from enemy <color=red>fighter.</color>";
-		string text2 = Regex.Replace(text, "<[^>]*>", string.Empty);
-		print(text2);
+		string plain = Regex.Replace(text, "<[^>]*>", string.Empty);
+		print(plain);
 	}
 
 
