@@ -102,26 +102,20 @@ public class Car : Target
 	
 	public override Vector3 AICenter (int index)
 	{
-		Vector3 v;
-		v=default(Vector3);
-		Vector3 ov;
-		ov=default(Vector3);
+		Vector3 center=default(Vector3);
 		
-		ov = AI_mesh.vertices[index];
-		v.x=-ov.x;
-		v.y=ov.z;
-		v.z=ov.y;
-		return v;
+		Vector3 vertex = AI_mesh.vertices[index];
+		center.x=-vertex.x;
+		center.y=vertex.z;
+		center.z=vertex.y;
+		return center;
 	}
 	
 	public override Vector3 AIDirection (int index)
 	{
-		Vector3 v;
-		v=default(Vector3);
-		
-		v = AICenter(CircleIndex(index,AI_count))-transform.position;
-		v.Normalize();
-		return v;
+		Vector3 direction = AICenter(CircleIndex(index,AI_count))-transform.position;
+		direction.Normalize();
+		return direction;
 	}
 	
 	public virtual void Main ()
