@@ -63,22 +63,22 @@ public class Damage : MonoBehaviour
 	
 	if(ACtrl!=null) {
 		if(ACtrl.isAI) {
-			Vector3 ebloodScale = ((Transform)GCtrl.ui_eblood).localScale;
+			Vector3 ebloodScale = GCtrl.ui_eblood.localScale;
 			ebloodScale.x=0;
-			((Transform)GCtrl.ui_eblood).localScale = ebloodScale;
+			GCtrl.ui_eblood.localScale = ebloodScale;
 			Destroy(gameObject,20);
 		}
 	} else {
-		Vector3 ebloodScale = ((Transform)GCtrl.ui_eblood).localScale;
+		Vector3 ebloodScale = GCtrl.ui_eblood.localScale;
 		ebloodScale.x=0;
-		((Transform)GCtrl.ui_eblood).localScale = ebloodScale;
+		GCtrl.ui_eblood.localScale = ebloodScale;
 	}
 	
 	EAudio.clip=E;
 	EAudio.volume=1;
 	EAudio.Play();
 	if(smoke!=null) {
-		thisExplosion = (GameObject)Instantiate(smoke, transform.position, Quaternion.identity);
+		thisExplosion = Instantiate(smoke, transform.position, Quaternion.identity);
 		thisExplosion.transform.parent = transform;
 	}
 	if(bigExp!=null) Instantiate(bigExp, transform.position, Quaternion.identity);
@@ -104,15 +104,15 @@ public class Damage : MonoBehaviour
 	if(ACtrl!=null){
 		if(!ACtrl.isAI) GCtrl.InitBH(hitcount);
 		else {
-		Vector3 ebloodScale = ((Transform)GCtrl.ui_eblood).localScale;
+		Vector3 ebloodScale = GCtrl.ui_eblood.localScale;
 		ebloodScale.x=1f*blood/fullblood;
-		((Transform)GCtrl.ui_eblood).localScale = ebloodScale;
+		GCtrl.ui_eblood.localScale = ebloodScale;
 		GCtrl.GameCam.bomb = transform;
 		}
 	} else {
-	Vector3 ebloodScale = ((Transform)GCtrl.ui_eblood).localScale;
+	Vector3 ebloodScale = GCtrl.ui_eblood.localScale;
 	ebloodScale.x=1f*blood/fullblood;
-	((Transform)GCtrl.ui_eblood).localScale = ebloodScale;
+	GCtrl.ui_eblood.localScale = ebloodScale;
 	GCtrl.GameCam.bomb = transform;
 	}
 	
