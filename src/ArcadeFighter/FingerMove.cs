@@ -21,10 +21,8 @@ public class FingerMove : MonoBehaviour
     public virtual void Update ()
     {
 		if(isRotate){
-			float tempfloat2;
-			tempfloat2=mag * Mathf.Sin(6.28f*(freq*Time.time + phase));
 			Vector3 angles = transform.eulerAngles;
-			angles.z = tempfloat2;
+			angles.z = mag * Mathf.Sin(6.28f*(freq*Time.time + phase));
 			transform.eulerAngles = angles;
 		} else if(isBlink) {
 			Color color = ((Image)transform.GetComponent(typeof(Image))).color;
