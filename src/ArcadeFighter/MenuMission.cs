@@ -46,19 +46,15 @@ public class MenuMission : MonoBehaviour
    
    if(dir==0){
    	if(menuCtrl.missionID[menuCtrl.gameMode]>lastMissionID){
-		int i;
-		i=1*1280;
 		Vector3 pagePos = pages[1].localPosition;
-		pagePos.x = i;
+		pagePos.x = 1280f;
 		pages[1].localPosition = pagePos;
 		UpdateMission( 1 );
 		lastMissionID=menuCtrl.missionID[menuCtrl.gameMode];
 		dir=1;
 	}else if(menuCtrl.missionID[menuCtrl.gameMode]<lastMissionID){
-		int i;
-		i=-1*1280;
 		Vector3 pagePos = pages[1].localPosition;
-		pagePos.x = i;
+		pagePos.x = -1280f;
 		pages[1].localPosition = pagePos;
 		UpdateMission( 1 );
 		lastMissionID=menuCtrl.missionID[menuCtrl.gameMode];
@@ -66,45 +62,33 @@ public class MenuMission : MonoBehaviour
 	}
 	}else if(dir==1){
 		if(pages[0].localPosition.x>-640){
-			float tempfloat2;
-			tempfloat2=pages[0].localPosition.x+6*Time.deltaTime*(-1280-pages[0].localPosition.x);
 			Vector3 pagePos = pages[0].localPosition;
-			pagePos.x=tempfloat2;
+			pagePos.x=pages[0].localPosition.x+6*Time.deltaTime*(-1280-pages[0].localPosition.x);
 			pages[0].localPosition = pagePos;
 		} else if(pages[0].localPosition.x>-1278){
-			float tempfloat5;
-			tempfloat5=pages[0].localPosition.x+12*Time.deltaTime*(-1280-pages[0].localPosition.x);
 			Vector3 pagePos = pages[0].localPosition;
-			pagePos.x=tempfloat5;
+			pagePos.x=pages[0].localPosition.x+12*Time.deltaTime*(-1280-pages[0].localPosition.x);
 			pages[0].localPosition = pagePos;
 		} else {
 			UpdateMission(0);
-			int i;
-			i=0;
 			Vector3 pagePos = pages[0].localPosition;
-			pagePos.x = i;
+			pagePos.x = 0f;
 			pages[0].localPosition = pagePos;
 			dir=0;
 		}
 	}else if(dir==-1){
 		if(pages[0].localPosition.x<640){
-			float tempfloat3;
-			tempfloat3=pages[0].localPosition.x+6*Time.deltaTime*(1280-pages[0].localPosition.x);
 			Vector3 pagePos = pages[0].localPosition;
-			pagePos.x=tempfloat3;
+			pagePos.x=pages[0].localPosition.x+6*Time.deltaTime*(1280-pages[0].localPosition.x);
 			pages[0].localPosition = pagePos;
 		} else if(pages[0].localPosition.x<1278){
-			float tempfloat;
-			tempfloat=pages[0].localPosition.x+12*Time.deltaTime*(1280-pages[0].localPosition.x);
 			Vector3 pagePos = pages[0].localPosition;
-			pagePos.x=tempfloat;
+			pagePos.x=pages[0].localPosition.x+12*Time.deltaTime*(1280-pages[0].localPosition.x);
 			pages[0].localPosition = pagePos;
 		} else {
 			UpdateMission(0);
-			int i;
-			i=0;
 			Vector3 pagePos = pages[0].localPosition;
-			pagePos.x = i;
+			pagePos.x = 0f;
 			pages[0].localPosition = pagePos;
 			dir=0;
 		}
