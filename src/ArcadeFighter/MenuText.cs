@@ -26,7 +26,7 @@ public class MenuText : MonoBehaviour
   {
   int i;
   
-  int ii;
+  int j;
 
     lang_i=0;
 	if(Application.systemLanguage==SystemLanguage.ChineseTraditional || Application.systemLanguage==SystemLanguage.ChineseSimplified || Application.systemLanguage==SystemLanguage.Chinese) lang_i=1;
@@ -64,18 +64,17 @@ public class MenuText : MonoBehaviour
       tarrMissions[i] = tarrMissions[i].Replace("\\n", "\n");
     }
 	
-	int m;
-	m=0;
-	for (ii=0; ii<GameData.campaignData[0].missionData.Length; ii+=1) {
-      GameData.campaignData[0].missionData[ii].descript = tarrMissions[m];
+	int m=0;
+	for (j=0; j<GameData.campaignData[0].missionData.Length; j+=1) {
+      GameData.campaignData[0].missionData[j].descript = tarrMissions[m];
 	  m++;
     }
-	for (ii=0; ii<GameData.campaignData[1].missionData.Length; ii+=1) {
-      GameData.campaignData[1].missionData[ii].descript = tarrMissions[m];
+	for (j=0; j<GameData.campaignData[1].missionData.Length; j+=1) {
+      GameData.campaignData[1].missionData[j].descript = tarrMissions[m];
 	  m++;
     }
-	for (ii=0; ii<GameData.campaignData[2].missionData.Length; ii+=1) {
-      GameData.campaignData[2].missionData[ii].descript = tarrMissions[m];
+	for (j=0; j<GameData.campaignData[2].missionData.Length; j+=1) {
+      GameData.campaignData[2].missionData[j].descript = tarrMissions[m];
 	  m++;
     }	
 	}
