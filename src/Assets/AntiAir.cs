@@ -61,7 +61,6 @@ public class AntiAir:MonoBehaviour{
 	}
 	
 	public virtual void FixedUpdate () {
-		bool q =true;
 		if(enemy==null)
         {
 			gunOn=false;
@@ -94,7 +93,7 @@ public class AntiAir:MonoBehaviour{
             {
 				gunOn=false;
             }
-            else if(((Target)enemy.GetComponent(typeof(Target))).isDead==q)
+            else if(((Target)enemy.GetComponent(typeof(Target))).isDead==true)
             { 
 				gunOn= false;
 			}
@@ -118,7 +117,7 @@ public class AntiAir:MonoBehaviour{
 			gunOnLast=gunOn;
 			if(gunOn==true && bulletCount==0)
             {
-                Bullet go = (Bullet)Instantiate(bullet, turret.position,turret.rotation);
+                Bullet go = Instantiate(bullet, turret.position,turret.rotation);
                 go.strength = strength;
                 go.self = self;
 			}
