@@ -10,7 +10,7 @@ public class Bomb : MonoBehaviour {
 	private Ray ray;
     private RaycastHit hit;	
     private int timecount;
-    private Vector3 vv;
+    private Vector3 velocity;
     public Target damage;
 	public int state=0;
 	public SphereCollider Bcollider;
@@ -38,12 +38,12 @@ public class Bomb : MonoBehaviour {
 			if(Physics.Raycast(transform.position, GetComponent<Rigidbody>().velocity, out hit, 10f, 1552)){//look ahead along the velocity for water or ground
                 if (hit.transform.tag == "water"){ //water splash effect
                     thisExplosion = Instantiate(waterSplash, hit.point, Quaternion.identity) as GameObject;	
-					vv=GetComponent<Rigidbody>().velocity;
-					if(!(vv.magnitude<=100f || vv.y<=-25f))//skip off the water while fast and shallow, otherwise stay on water surface and detonate
+					velocity=GetComponent<Rigidbody>().velocity;
+					if(!(velocity.magnitude<=100f || velocity.y<=-25f))//skip off the water while fast and shallow, otherwise stay on water surface and detonate
                     {
-						vv*=0.95f;
-						vv.y*=-0.95f;
-						GetComponent<Rigidbody>().velocity =vv;
+						velocity*=0.95f;
+						velocity.y*=-0.95f;
+						GetComponent<Rigidbody>().velocity =velocity;
                         return;
 					}
 	            }
