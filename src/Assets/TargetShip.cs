@@ -220,11 +220,11 @@ public class TargetShip: Target {
     //projects 2d shape onto level
     public virtual Vector3 AICenter(int index)
     {
-        Vector3 vec =  new Vector3();
-        Vector3 vectex = AI_mesh.vertices[index];
-        vec.x = -vectex.x;
-        vec.y = vectex.z;
-        vec.z = vectex.y;
-        return vec;
+        Vector3 center =  new Vector3();
+        Vector3 vertex = AI_mesh.vertices[index];
+        center.x = -vertex.x;
+        center.y = vertex.z;
+        center.z = vertex.y;
+        return center;
     }
 }
