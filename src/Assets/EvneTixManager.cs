@@ -140,7 +140,7 @@ public static class EvneTixManager
     {
         int lever = 5;
 
-        int num = new System.Random().Next(0, 101);
+        int roll = new System.Random().Next(0, 101);
 
         int chance = 10;
         if (lever < 2) return;
@@ -160,7 +160,7 @@ public static class EvneTixManager
         {
             chance = 40;
         }
-        if (num <= chance)
+        if (roll <= chance)
         {
             ShowInterstitialAds();
         }
