@@ -1070,8 +1070,6 @@ public class GameControl : MonoBehaviour {
 
   public virtual void OnGUI() {
 
-  bool _true = true;
-
   ui_speed.text = player.knots.ToString();
   ui_alt.text = player.feet.ToString();
 
@@ -1084,7 +1082,7 @@ public class GameControl : MonoBehaviour {
     ui_stall.gameObject.SetActive(true);
   }
   else if (player.height < 4 || player.knots > 70) {
-    if (ui_stall.gameObject.activeSelf == _true) {
+    if (ui_stall.gameObject.activeSelf == true) {
       ui_stall.gameObject.SetActive(false);
     }
   }
@@ -1898,10 +1896,10 @@ public class GameControl : MonoBehaviour {
       radarObj.localPosition = localPos.normalized * 96;
     }
 
-    float hudObject = -target.localEulerAngles.y;
+    float heading = -target.localEulerAngles.y;
     Vector3 angles = radarObj.localEulerAngles;
 
-    angles.z = hudObject;
+    angles.z = heading;
     radarObj.localEulerAngles = angles;                  
 	}
 
@@ -1947,18 +1945,16 @@ public class GameControl : MonoBehaviour {
       }
       hudObj.localPosition = localPos;
 
-      float hud_file = localEZ;
       Vector3 angles = hudObj.localEulerAngles;
 
-      angles.z = hud_file;
+      angles.z = localEZ;
       hudObj.localEulerAngles = angles;
 
       ((Image)hudObj.GetComponent(typeof(Image))).sprite = hud_sprites[0];
-      float thex = 0.66f;
-      Color colourvariable = ((Image)hudObj.GetComponent(typeof(Image))).color;
+      Color colour = ((Image)hudObj.GetComponent(typeof(Image))).color;
 
-      colourvariable.a = thex;
-      ((Image)hudObj.GetComponent(typeof(Image))).color = colourvariable;
+      colour.a = 0.66f;
+      ((Image)hudObj.GetComponent(typeof(Image))).color = colour;
 
       hudObj.transform.GetChild(0).gameObject.SetActive(false);
       hudObj.transform.GetChild(1).gameObject.SetActive(false);
@@ -1973,10 +1969,9 @@ public class GameControl : MonoBehaviour {
 
       targetDist = (target.position - player.transform.position).magnitude;
       if (targetDist > 2000 && target.tag != "Land") {
-        int fix = (int)(45);
         Vector3 angles = hudObj.localEulerAngles;
 
-        angles.z = fix;
+        angles.z = 45;
         hudObj.localEulerAngles = angles;
 
         if (target.tag == "WP") {
@@ -1985,11 +1980,10 @@ public class GameControl : MonoBehaviour {
         else {
           ((Image)hudObj.GetComponent(typeof(Image))).sprite = hud_sprites[2];
         }
-        float thex = 0.66f;
-        Color colourvariable = ((Image)hudObj.GetComponent(typeof(Image))).color;
+        Color colour = ((Image)hudObj.GetComponent(typeof(Image))).color;
 
-        colourvariable.a = thex;
-        ((Image)hudObj.GetComponent(typeof(Image))).color = colourvariable;
+        colour.a = 0.66f;
+        ((Image)hudObj.GetComponent(typeof(Image))).color = colour;
 
         hudObj.transform.GetChild(0).gameObject.SetActive(false);
         hudObj.transform.GetChild(1).gameObject.SetActive(false);
@@ -1999,30 +1993,29 @@ public class GameControl : MonoBehaviour {
         }
       }
       else {
-        int fix = 0;
         Vector3 angles = hudObj.localEulerAngles;
 
-        angles.z = fix;
+        angles.z = 0;
         hudObj.localEulerAngles = angles;
 
         ((Image)hudObj.GetComponent(typeof(Image))).sprite = hud_sprites[1];
 
-        float thex = Mathf.Clamp((targetDist - 300) * 0.0025f, 0, 0.66f);
-        Color colourvariable = ((Image)hudObj.GetComponent(typeof(Image))).color;
+        float alpha = Mathf.Clamp((targetDist - 300) * 0.0025f, 0, 0.66f);
+        Color colour = ((Image)hudObj.GetComponent(typeof(Image))).color;
 
-        colourvariable.a = thex;
-        ((Image)hudObj.GetComponent(typeof(Image))).color = colourvariable;
+        colour.a = alpha;
+        ((Image)hudObj.GetComponent(typeof(Image))).color = colour;
 
         if (target.GetComponent(typeof(Target)) != null) {
           hudObj.transform.GetChild(0).gameObject.SetActive(true);
           hudObj.transform.GetChild(1).gameObject.SetActive(true);
-          float tempx = 1.0f * ((Target)target.GetComponent(typeof(Target))).blood / ((Target)target.GetComponent(typeof(Target))).fullblood;
+          float healthRatio = 1.0f * ((Target)target.GetComponent(typeof(Target))).blood / ((Target)target.GetComponent(typeof(Target))).fullblood;
           Vector3 healthScale = hudObj.transform.GetChild(1).localScale;
-          healthScale.x = tempx;
+          healthScale.x = healthRatio;
           hudObj.transform.GetChild(1).localScale = healthScale;
-          float tempx2 = 1 - hudObj.transform.GetChild(1).localScale.x;
+          float damageRatio = 1 - hudObj.transform.GetChild(1).localScale.x;
           Vector3 damageScale = hudObj.transform.GetChild(0).localScale;
-          damageScale.x = tempx2;
+          damageScale.x = damageRatio;
           hudObj.transform.GetChild(0).localScale = damageScale;
         }
 
@@ -2036,13 +2029,13 @@ public class GameControl : MonoBehaviour {
           viewPosLead = GameCam.GetComponent<Camera>().WorldToViewportPoint(leadPos);
           viewPosLead -= viewPos;
           hudObj.transform.GetChild(2).gameObject.SetActive(true);
-          float tempx3 = canvasControl.sizeDelta.x * viewPosLead.x;
+          float leadX = canvasControl.sizeDelta.x * viewPosLead.x;
           Vector3 leadLocal = hudObj.transform.GetChild(2).localPosition;
-          leadLocal.x = tempx3;
+          leadLocal.x = leadX;
           hudObj.transform.GetChild(2).localPosition = leadLocal;
-          float tempy3 = canvasControl.sizeDelta.y * viewPosLead.y;
+          float leadY = canvasControl.sizeDelta.y * viewPosLead.y;
           leadLocal = hudObj.transform.GetChild(2).localPosition;
-          leadLocal.y = tempy3;
+          leadLocal.y = leadY;
           hudObj.transform.GetChild(2).localPosition = leadLocal;
         }
       }
@@ -2051,11 +2044,10 @@ public class GameControl : MonoBehaviour {
 
   public virtual void InitBH(int index) {
     ui_BH[index].gameObject.SetActive(true);
-    Color thecolour = ui_BH[index].color;
-    float thex = 1.0f;
+    Color colour = ui_BH[index].color;
 
-    thecolour.a = thex;
-    ui_BH[index].color = thecolour;
+    colour.a = 1.0f;
+    ui_BH[index].color = colour;
   }
 
   public virtual void UpdateBH () {
