@@ -484,10 +484,10 @@ public class GameControl : MonoBehaviour {
   }
 
   float player_y = player.transform.localEulerAngles.y;
-  Vector3 Temp = radar.localEulerAngles;
+  Vector3 radarAngles = radar.localEulerAngles;
 
-  Temp.z = player_y;
-  radar.localEulerAngles = Temp;
+  radarAngles.z = player_y;
+  radar.localEulerAngles = radarAngles;
 
   UpdateFade();
 
@@ -501,7 +501,7 @@ public class GameControl : MonoBehaviour {
 
   }
   else {
-    GUI_cross.localPosition = new Vector3(0, 0, 0);
+    GUI_cross.localPosition = Vector3.zero;
   }
 
   if (frameCount == 0) {
@@ -541,8 +541,8 @@ public class GameControl : MonoBehaviour {
 
   public virtual void UpdateLock () {
 
-    Quaternion tempRotation = new Quaternion();
-    float tempAngle = 0;
+    Quaternion leadRotation;
+    float leadAngle;
     float minAngle = 1.0f;
     gunLock = false;
     ((Image)GUI_cross.GetComponent(typeof(Image))).color = Color.white;
@@ -563,14 +563,14 @@ public class GameControl : MonoBehaviour {
       }
       leadTime = targetDist * 0.001f;
       leadPos = targets[i].position + leadTime * targets[i].GetComponent<Rigidbody>().velocity;
-      tempRotation = Quaternion.LookRotation(leadPos - player.transform.position, player.transform.up);
-      tempAngle = Quaternion.Angle(player.transform.rotation, tempRotation);
-      if (tempAngle >= minAngle) {
+      leadRotation = Quaternion.LookRotation(leadPos - player.transform.position, player.transform.up);
+      leadAngle = Quaternion.Angle(player.transform.rotation, leadRotation);
+      if (leadAngle >= minAngle) {
         continue;
       }
       gunLock = true;
-      lockRotation = tempRotation;
-      minAngle = tempAngle;
+      lockRotation = leadRotation;
+      minAngle = leadAngle;
       ((Image)GUI_cross.GetComponent(typeof(Image))).color = Color.red;
     }
   }
