@@ -250,7 +250,7 @@ public class GameControl : MonoBehaviour {
       playerID = PlayerPrefs.GetInt("PlaneID");
     }
 
-    player = ((GameObject)Instantiate(airplanes[playerID].gameObject, objectives[0].initTrans.position, objectives[0].initTrans.rotation)).GetComponent<Airplane>();
+    player = Instantiate(airplanes[playerID].gameObject, objectives[0].initTrans.position, objectives[0].initTrans.rotation).GetComponent<Airplane>();
     player.isAI = false;
     player.type = -1;
     player.GCtrl = this;
@@ -1325,9 +1325,9 @@ public class GameControl : MonoBehaviour {
         continue;
       }
       targets[i] = objectives[obj_index].targets[i];
-      hud_targets[i] = (Transform)Instantiate(hud_target_pb);
+      hud_targets[i] = Instantiate(hud_target_pb);
       hud_targets[i].SetParent(canvasControl, false);
-      radar_targets[i] = (Transform)Instantiate(radar_target_pb);
+      radar_targets[i] = Instantiate(radar_target_pb);
       radar_targets[i].SetParent(radar, false);
 
       if (targets[i].tag != "AirR") {
@@ -1687,8 +1687,7 @@ public class GameControl : MonoBehaviour {
       ui_msg.text = gameText.tarrDynamic[4]+(wave + 1)+gameText.tarrDynamic[5];
       objectives[index].enemy = new Transform[survivalWaves[waveClamp].enemyCount];
       for(i=0; i < survivalWaves[waveClamp].enemyCount; i++) {
-        Airplane ai_plane = null;
-        ai_plane = ((GameObject)Instantiate(airplanes[survivalWaves[waveClamp].planeID[i]].gameObject, mission.enemyTrans[survivalWaves[waveClamp].transID[i]].position, mission.enemyTrans[survivalWaves[waveClamp].transID[i]].rotation)).GetComponent<Airplane>();
+        Airplane ai_plane = Instantiate(airplanes[survivalWaves[waveClamp].planeID[i]].gameObject, mission.enemyTrans[survivalWaves[waveClamp].transID[i]].position, mission.enemyTrans[survivalWaves[waveClamp].transID[i]].rotation).GetComponent<Airplane>();
         ai_plane.isAI = true;
         if (survivalWaves[waveClamp].ai_strenth[i] == 0) {
           ai_plane.ai_state = 2;
@@ -1816,7 +1815,7 @@ public class GameControl : MonoBehaviour {
           }
         }
 
-        GameData.gameSave.funds += (long)(rewardCampaign) + (long)(rewardBonus);
+        GameData.gameSave.funds += rewardCampaign + rewardBonus;
         GameData.gameSave.totalFundsEarned += rewardCampaign + rewardBonus;
         GameData.gameSave.missionCompletes++;
         GameData.gameSave.totalPlayTime += gameEndTime;
