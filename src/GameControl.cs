@@ -1351,19 +1351,19 @@ public class GameControl : MonoBehaviour {
         ((Image)hud_targets[i].GetComponent(typeof(Image))).color = new Color(1, 0.25f, 0.25f, 0.66f);
         ((Image)hud_targets[i].transform.GetChild(1).GetComponent(typeof(Image))).color = new Color(1, 0.25f, 0.25f, 0.66f);
         ((Image)hud_targets[i].transform.GetChild(2).GetComponent(typeof(Image))).color = new Color(1, 0.25f, 0.25f, 0.66f);
-        ((Image)radar_targets[i].GetComponent(typeof(Image))).color = new Color(1, 0, 0, 1);
+        ((Image)radar_targets[i].GetComponent(typeof(Image))).color = Color.red;
         ((Image)radar_targets[i].GetComponent(typeof(Image))).sprite = radar_sprites[2];
       }
       else if (targets[i].tag == "ShipR") {
         ((Image)hud_targets[i].GetComponent(typeof(Image))).color = new Color(1, 0.25f, 0.25f, 0.66f);
         ((Image)hud_targets[i].transform.GetChild(1).GetComponent(typeof(Image))).color = new Color(1, 0.25f, 0.25f, 0.66f);
-        ((Image)radar_targets[i].GetComponent(typeof(Image))).color = new Color(1, 0, 0, 1);
+        ((Image)radar_targets[i].GetComponent(typeof(Image))).color = Color.red;
         ((Image)radar_targets[i].GetComponent(typeof(Image))).sprite = radar_sprites[3];
       }
       else if (targets[i].tag == "DotR") {
         ((Image)hud_targets[i].GetComponent(typeof(Image))).color = new Color(1, 0.25f, 0.25f, 0.66f);
         ((Image)hud_targets[i].transform.GetChild(1).GetComponent(typeof(Image))).color = new Color(1, 0.25f, 0.25f, 0.66f);
-        ((Image)radar_targets[i].GetComponent(typeof(Image))).color = new Color(1, 0, 0, 1);
+        ((Image)radar_targets[i].GetComponent(typeof(Image))).color = Color.red;
         ((Image)radar_targets[i].GetComponent(typeof(Image))).sprite = radar_sprites[4];
       }
       else if (targets[i].tag == "AirG") {
@@ -1388,7 +1388,7 @@ public class GameControl : MonoBehaviour {
         ((Image)hud_targets[i].GetComponent(typeof(Image))).color = new Color(1, 0, 0, 0.66f);
         hud_targets[i].transform.GetChild(0).gameObject.SetActive(false);
         hud_targets[i].transform.GetChild(1).gameObject.SetActive(false);
-        ((Image)radar_targets[i].GetComponent(typeof(Image))).color = new Color(1, 0, 0, 1);
+        ((Image)radar_targets[i].GetComponent(typeof(Image))).color = Color.red;
         ((Image)radar_targets[i].GetComponent(typeof(Image))).sprite = radar_sprites[0];
       }
       else if (targets[i].tag == "ShipW") {
