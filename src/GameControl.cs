@@ -1407,9 +1407,9 @@ public class GameControl : MonoBehaviour {
   }
 
 	public virtual void ObjInit (int index) {
-    int count2;
-    Vector3 generator;
-    Vector3 tempVec;
+    int j;
+    Vector3 groundOffset;
+    Vector3 localVel;
 
 		if (objectives[index].timeLimit == -1) {
 			objectives[index].timeLimit = objectives[index - 1].timeLimit;
@@ -1595,8 +1595,8 @@ public class GameControl : MonoBehaviour {
       GameCam.CamSet = false;
       GameCam.newTargetPosition = objectives[index].initTrans.position;
       if (objectives[index].gearState == 2) {
-        tempVec = objectives[index].initVel;
-        GameCam.FlyVel = tempVec.x * GameCam.target.right + tempVec.y * GameCam.target.up + tempVec.z * GameCam.target.forward;
+        localVel = objectives[index].initVel;
+        GameCam.FlyVel = localVel.x * GameCam.target.right + localVel.y * GameCam.target.up + localVel.z * GameCam.target.forward;
       }
       else {
         GameCam.FlyVel = objectives[index].initVel;
@@ -1766,13 +1766,13 @@ public class GameControl : MonoBehaviour {
         player.SetGearUp();
       }
       else if (objectives[index].gearState == 2) {
-        generator = player.GroundOffset;
+        groundOffset = player.GroundOffset;
         player.SetGearDown();
-        player.transform.position += (generator.y * Vector3.up + generator.z * player.transform.forward);
-        float tempx = player.transform.eulerAngles.x + player.GroundOffset.x;
-        Vector3 tempvec = player.transform.eulerAngles;
-        tempvec.x = tempx;
-        player.transform.eulerAngles = tempvec;
+        player.transform.position += (groundOffset.y * Vector3.up + groundOffset.z * player.transform.forward);
+        float pitch = player.transform.eulerAngles.x + player.GroundOffset.x;
+        Vector3 angles = player.transform.eulerAngles;
+        angles.x = pitch;
+        player.transform.eulerAngles = angles;
       }
       if (index != 0) {
         fadeImage.gameObject.SetActive(true);
@@ -1850,9 +1850,9 @@ public class GameControl : MonoBehaviour {
 
     if (objectives[index].type == 11) {
       for(i=0; i < objectives[index].enemy.Length; i++) {
-        for(count2=0; count2 < targets.Length; count2++) {
-          if (objectives[index].enemy[i] == targets[count2]) {
-            hud_targets[count2].localScale = new Vector3(1.5f, 1.5f, 1);
+        for(j=0; j < targets.Length; j++) {
+          if (objectives[index].enemy[i] == targets[j]) {
+            hud_targets[j].localScale = new Vector3(1.5f, 1.5f, 1);
           }
         }
       }
