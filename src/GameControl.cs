@@ -2220,19 +2220,16 @@ public class GameControl : MonoBehaviour {
   }
 
   public virtual void UpdateFuel () {
-    long initTime;
-    long tempTime;
+    long intervals;
+    long ticksPast;
 
-    System.TimeSpan neededTime;
+    ticksPast = System.DateTime.UtcNow.Ticks - GameData.gameSave.fuelTime;
 
-    tempTime = System.DateTime.UtcNow.Ticks - GameData.gameSave.fuelTime;
-    neededTime = new System.TimeSpan(-tempTime);
-
-    if (tempTime > 0) {
-      initTime = tempTime / GameData.fuelTicks;
-      GameData.gameSave.fuel += (int)(initTime + 1);
-      tempTime -= (GameData.fuelTicks * initTime);
-      GameData.gameSave.fuelTime = System.DateTime.UtcNow.Ticks + GameData.fuelTicks - tempTime;
+    if (ticksPast > 0) {
+      intervals = ticksPast / GameData.fuelTicks;
+      GameData.gameSave.fuel += (int)(intervals + 1);
+      ticksPast -= (GameData.fuelTicks * intervals);
+      GameData.gameSave.fuelTime = System.DateTime.UtcNow.Ticks + GameData.fuelTicks - ticksPast;
       if (GameData.gameSave.fuel > GameData.maxFuel) {
         GameData.gameSave.fuel = GameData.maxFuel;
         GameData.gameSave.fuelTime = System.DateTime.UtcNow.Ticks + GameData.fuelTicks;
@@ -2241,20 +2238,20 @@ public class GameControl : MonoBehaviour {
   }
 
   public virtual void UpdateTime () {
-    long initTime;
-    long tempTime;
+    long intervals;
+    long ticksPast;
 
     System.TimeSpan neededTime;
 
-    tempTime = System.DateTime.UtcNow.Ticks - GameData.gameSave.fuelTime;
-    neededTime = new System.TimeSpan(-tempTime);
+    ticksPast = System.DateTime.UtcNow.Ticks - GameData.gameSave.fuelTime;
+    neededTime = new System.TimeSpan(-ticksPast);
     textTime.text = neededTime.Hours.ToString("D2") + ":" + neededTime.Minutes.ToString("D2") + ":" + neededTime.Seconds.ToString("D2");
 
-    if (tempTime > 0) {
-      initTime = tempTime / GameData.fuelTicks;
-      GameData.gameSave.fuel += (int)(initTime + 1);
-      tempTime -= (GameData.fuelTicks * initTime);
-      GameData.gameSave.fuelTime = System.DateTime.UtcNow.Ticks + GameData.fuelTicks - tempTime;
+    if (ticksPast > 0) {
+      intervals = ticksPast / GameData.fuelTicks;
+      GameData.gameSave.fuel += (int)(intervals + 1);
+      ticksPast -= (GameData.fuelTicks * intervals);
+      GameData.gameSave.fuelTime = System.DateTime.UtcNow.Ticks + GameData.fuelTicks - ticksPast;
       if (GameData.gameSave.fuel > GameData.maxFuel) {
         GameData.gameSave.fuel = GameData.maxFuel;
         GameData.gameSave.fuelTime = System.DateTime.UtcNow.Ticks + GameData.fuelTicks;
