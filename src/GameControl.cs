@@ -2270,40 +2270,38 @@ public class GameControl : MonoBehaviour {
   public virtual void AchievementLeaderboard() {
 
     if (isReplay == 0 && Social.localUser.authenticated) {
-      bool certain;
-
-      certain = true;
+      bool allCleared = true;
       for(i=0; i < GameData.gameSave.campaignSave[0].missionState.Length; i++) {
         if (GameData.gameSave.campaignSave[0].missionState[i] != 1) {
-          certain = false;
+          allCleared = false;
           break;
         }
       }
-      if (certain) {
+      if (allCleared) {
         Social.ReportProgress("ACHIEVEMENT_CAMPAIGN_1_ID", 100.0f, (bool success) => {
         });
       }
 
-      certain = true;
+      allCleared = true;
       for(i=0; i < GameData.gameSave.campaignSave[1].missionState.Length; i++) {
         if (GameData.gameSave.campaignSave[1].missionState[i] != 1) {
-          certain = false;
+          allCleared = false;
           break;
         }
       }
-      if (certain) {
+      if (allCleared) {
         Social.ReportProgress("ACHIEVEMENT_CAMPAIGN_2_ID", 100.0f, (bool success) => {
         });
       }
 
-      certain = true;
+      allCleared = true;
       for(i=0; i < GameData.gameSave.campaignSave[2].missionState.Length; i++) {
         if (GameData.gameSave.campaignSave[2].missionState[i] != 1) {
-          certain = false;
+          allCleared = false;
           break;
         }
       }
-      if (certain) {
+      if (allCleared) {
         Social.ReportProgress("ACHIEVEMENT_CAMPAIGN_3_ID", 100.0f, (bool success) => {
         });
       }
