@@ -676,10 +676,10 @@ public class GameControl : MonoBehaviour {
 
       if (objectives[obj_index].type == 0) {
         if (objectives[obj_index].waypoint.tag == "bombR" && objectives[obj_index].initTrans != null) {
-          Vector3 tempPos = (player.transform.position - objectives[obj_index].initTrans.position);
-          tempPos.y = 0;
-          tempPos.Normalize();
-          objectives[obj_index].waypoint.position = objectives[obj_index].initTrans.position + tempPos * 1200;
+          Vector3 toPlayer = (player.transform.position - objectives[obj_index].initTrans.position);
+          toPlayer.y = 0;
+          toPlayer.Normalize();
+          objectives[obj_index].waypoint.position = objectives[obj_index].initTrans.position + toPlayer * 1200;
         }
 
         if (objectives[obj_index].enemy.Length > 0) {
