@@ -578,11 +578,11 @@ public class Airplane : Target {
 		}
 
 		if(grounded && gearState==2){
-			addForce.x = (0-0.9f)*relativeSpeed.x;
+			addForce.x = -0.9f*relativeSpeed.x;
 			if(throttle==0){
 				addForce.z = -0.05f;
 				if(Mathf.Abs(relativeSpeed.z)<0.5f){
-					addForce.z = (0-1)*relativeSpeed.z;
+					addForce.z = -relativeSpeed.z;
 				}
 			}
 		}
@@ -592,7 +592,7 @@ public class Airplane : Target {
 		if(isSeaplane && !isDead){
 			if(transform.position.y<3){
 				waterFactor = Mathf.Clamp(3-transform.position.y, 0, 2);
-				addForce.x = addForce.x+(0-0.03f)*waterFactor*relativeSpeed.x;
+				addForce.x = addForce.x-0.03f*waterFactor*relativeSpeed.x;
 				addForce.y = addForce.y+waterFactor*( 0.3f + 0.01f*Mathf.Clamp(relativeSpeed.z, 0, 10) - 0.1f*relativeSpeed.y);
 			}
 			for(i=0; i<floats.Length; i++){
@@ -1428,13 +1428,13 @@ public class Airplane : Target {
 		dy = Mathf.Clamp(0.005f*wpv.y, -0.25f, 0.25f);
 		cross_wp = transform.forward;
 		cross_wp.y = dy;
-		joystick.y = Mathf.Clamp( (0-0.5f)*Vector3.Dot(transform.up, cross_wp), -0.15f, 0.15f);
+		joystick.y = Mathf.Clamp( -0.5f*Vector3.Dot(transform.up, cross_wp), -0.15f, 0.15f);
 		if(wp_i==(waypoint.Length-1) && dz<1000){
 			joystick.x = 0.01f;
 		}else{
 			Vector3 cross_ur = Vector3.Normalize(Vector3.Cross(GetComponent<Rigidbody>().velocity, Vector3.up));
 			wpv.Normalize();
-			joystick.x = Mathf.Clamp( (0-0.5f)*Vector3.Dot(cross_ur, wpv), -0.25f, 0.25f); 
+			joystick.x = Mathf.Clamp( -0.5f*Vector3.Dot(cross_ur, wpv), -0.25f, 0.25f); 
 		}
 
 		levelDot = Vector3.Dot(transform.forward, -Vector3.up);
