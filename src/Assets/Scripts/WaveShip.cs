@@ -139,10 +139,9 @@ public class WaveShip : Target {
 	
 	public virtual void UpdateShadow () {
 		shadow.position = this.transform.position;												//	update the shadow's position
-		float yy = hitpos.y;
-		Vector3 pp = shadow.position;
-		pp.y = yy;
-		shadow.position=pp;
+		Vector3 shadowPosition = shadow.position;
+		shadowPosition.y = hitpos.y;
+		shadow.position=shadowPosition;
 		shadow.rotation = Quaternion.LookRotation(hitnrm, -this.transform.forward);				//	update the shadow's orientation
 	}
 		
@@ -159,10 +158,9 @@ public class WaveShip : Target {
 				alpha = 0;
 			}
 			for(i=0;i<fadeObjects.Length;i++) {
-				Color cc = fadeMats[i].color;
-				float aa = alpha;
-				cc.a=aa;
-				fadeMats[i].color=cc;
+				Color color = fadeMats[i].color;
+				color.a=alpha;
+				fadeMats[i].color=color;
 			}
 		} else {
 			if(!isKinematic) {														//	when ship is alive and maneuvers
@@ -257,13 +255,12 @@ public class WaveShip : Target {
 	}
 //	fit the vertices back to the map
 	public virtual Vector3 AICenter (int index) {
-		Vector3 orgp = new Vector3();
-		Vector3 p =  new Vector3();
-		p = AI_mesh.vertices[index];
-		orgp.x = -p.x;
-		orgp.y = p.z;
-		orgp.z = p.y;
-		return orgp;
+		Vector3 center = new Vector3();
+		Vector3 vertex = AI_mesh.vertices[index];
+		center.x = -vertex.x;
+		center.y = vertex.z;
+		center.z = vertex.y;
+		return center;
 	}
 
 	public override void Main () {}
