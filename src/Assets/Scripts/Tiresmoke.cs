@@ -8,8 +8,7 @@ public class Tiresmoke : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator Start ()
     {
-        ParticleEmitter emitter = default(ParticleEmitter);
-        emitter = GetComponent<ParticleEmitter>();
+        ParticleEmitter emitter = GetComponent<ParticleEmitter>();
         emitter.emit = true;
         yield return new WaitForSeconds(0.2f);
 

@@ -79,8 +79,7 @@ public class Train : Target
 	public virtual Vector3 AICenter (int index)
     {
         Vector3 Center = default(Vector3);
-        Vector3 vertex = default(Vector3);
-        vertex = AI_mesh.vertices[index];
+        Vector3 vertex = AI_mesh.vertices[index];
         Center.x = -vertex.x;
         Center.y = vertex.z;
         Center.z = vertex.y;
@@ -88,8 +87,7 @@ public class Train : Target
     }
     public virtual Vector3 AIDirection (int index)
     {
-        Vector3 Dir = default(Vector3);
-        Dir = this.AICenter(this.CircleIndex(index, this.AI_count)) - this.AICenter(this.CircleIndex((index - 1), this.AI_count));
+        Vector3 Dir = this.AICenter(this.CircleIndex(index, this.AI_count)) - this.AICenter(this.CircleIndex((index - 1), this.AI_count));
         Dir.Normalize();
         return Dir;
     }
