@@ -11,7 +11,7 @@ public class TouchStick : MonoBehaviour {
 	public Rect rect;
 	
 	private int i;
-	private Vector3[] v;
+	private Vector3[] corners;
 	private Vector2 center;
 	private float width;
 	
@@ -19,11 +19,11 @@ public class TouchStick : MonoBehaviour {
 		
 		rt = GetComponent<RectTransform>();
 		
-		v = new Vector3[4];
-		rt.GetWorldCorners(v);
-		rect = new Rect(v[0].x-60, v[0].y-60, (v[2].x-v[0].x)+120, v[2].y-v[0].y+120);
-		width = v[2].x-v[0].x;
-		center = new Vector2(v[0].x+0.5f*width, v[0].y+0.5f*(v[2].y-v[0].y));
+		corners = new Vector3[4];
+		rt.GetWorldCorners(corners);
+		rect = new Rect(corners[0].x-60, corners[0].y-60, (corners[2].x-corners[0].x)+120, corners[2].y-corners[0].y+120);
+		width = corners[2].x-corners[0].x;
+		center = new Vector2(corners[0].x+0.5f*width, corners[0].y+0.5f*(corners[2].y-corners[0].y));
 		
 	}
 
@@ -46,15 +46,15 @@ public class TouchStick : MonoBehaviour {
 			joystick *= 0.9f;
 		}
 		
-		var tempVel = 0.91f*width*joystick.x;	// linear velocity
-		var temp = nub.localPosition;
-		temp.x = tempVel;
-		nub.localPosition = temp;
+		var nubOffset = 0.91f*width*joystick.x;	// linear velocity
+		var nubPosition = nub.localPosition;
+		nubPosition.x = nubOffset;
+		nub.localPosition = nubPosition;
 		
-		tempVel = 0.91f*width*joystick.y;		// linear velocity
-		temp = nub.localPosition;
-		temp.y = tempVel;
-		nub.localPosition = temp;
+		nubOffset = 0.91f*width*joystick.y;		// linear velocity
+		nubPosition = nub.localPosition;
+		nubPosition.y = nubOffset;
+		nub.localPosition = nubPosition;
 		
 	}
 	
