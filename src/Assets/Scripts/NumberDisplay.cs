@@ -1,5 +1,3 @@
-using Boo.Lang.Runtime;
-
 using UnityEngine;
 
 
@@ -31,7 +29,7 @@ public class NumberDisplay : MonoBehaviour
 		fuel = GameData.gameSave.fuel;
 		textFund.text = funds.ToString("#,##0");
 		textDiamond.text = diamonds.ToString("#,##0");
-		textFuel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(fuel.ToString("#,##0"), "/"), GameData.maxFuel.ToString("#,##0"));
+		textFuel.text = fuel.ToString("#,##0") + "/" + GameData.maxFuel.ToString("#,##0");
 	}
 
 	public virtual void Update()
@@ -79,7 +77,7 @@ public class NumberDisplay : MonoBehaviour
 			{
 				fuel--;
 			}
-			textFuel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(fuel.ToString("#,##0"), "/"), GameData.maxFuel.ToString("#,##0"));
+			textFuel.text = fuel.ToString("#,##0") + "/" + GameData.maxFuel.ToString("#,##0");
 		}
 	}
 }
