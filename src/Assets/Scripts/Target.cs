@@ -74,7 +74,7 @@ public class Target : MonoBehaviour {
 			GetComponent<Rigidbody>().angularVelocity = GetComponent<Rigidbody>().angularVelocity+2f*transform.forward;
 		} else if(type == 5) {																	//	replacing a building with a dead version
 			live.gameObject.SetActive(false);
-			((Collider)((Component)this.transform).GetComponent(typeof(Collider))).enabled=false;
+			((Collider)this.transform.GetComponent(typeof(Collider))).enabled=false;
 			if(dead != null) {
 				dead.gameObject.SetActive(true);
 			}
